@@ -1,0 +1,111 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class SkinnedMeshCombiner : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+        SkinnedMeshRenderer[] meshes = GetComponentsInChildren<SkinnedMeshRenderer>();
+        List<Transform> bones = new List<Transform>();
+        List<BoneWeight> boneWeights = new List<BoneWeight>();
+        List<CombineInstance> combiners = new List<CombineInstance>();
+        List<Texture2D> textures = new List<Texture2D>();
+        int vertexCount = 0;
+        // This sums sub-mesh counts, not vertices, and gives the length of vertexStart, which is
+        // indexed by mesh.
+        foreach (SkinnedMeshRenderer r in meshes) vertexCount += r.sharedMesh.subMeshCount;
+
+        int[] vertexStart = new int[vertexCount];
+        int verts = 0;
+        for (int j = 0; j < meshes.Length; j++)
+        {
+            SkinnedMeshRenderer smr = meshes[j];
+            BoneWeight[] meshBoneweight = smr.sharedMesh.boneWeights;
+
+            foreach (BoneWeight bw in meshBoneweight)
+            {
+                BoneWeight bWeight = bw;
+
+                // Bone indices are shifted by the bones already added, because all bone lists are
+                // joined into one array; a second mesh after a 20-bone mesh adds 20.
+                bWeight.boneIndex0 += verts;
+                bWeight.boneIndex1 += verts;
+                bWeight.boneIndex2 += verts;
+                bWeight.boneIndex3 += verts;
+                boneWeights.Add(bWeight);
+
+            }
+            verts += smr.bones.Length;
+
+            foreach (Transform bone in smr.bones)
+            {
+                bones.Add(bone);
+            }
+
+            if (smr.material.mainTexture != null)
+            {
+                // A mesh without a texture adds no atlas rectangle, so rects no longer line up
+                // with the mesh index.
+                textures.Add(smr.GetComponent<Renderer>().material.mainTexture as Texture2D);
+            }
+
+            CombineInstance ci = new CombineInstance();
+            ci.mesh = smr.sharedMesh;
+            vertexStart[j] = ci.mesh.vertexCount;
+            ci.transform = smr.transform.localToWorldMatrix;
+            combiners.Add(ci);
+
+            // The source object is destroyed at the end of the frame, so its mesh and bones are
+            // still readable below.
+            Destroy(smr.gameObject);
+        }
+
+        List<Matrix4x4> bindposes = new List<Matrix4x4>();
+        for (int i = 0; i < bones.Count; i++)
+        {
+            // Bind poses must be in the same order as the bones list.
+            bindposes.Add(bones[i].worldToLocalMatrix * transform.worldToLocalMatrix);
+        }
+
+        SkinnedMeshRenderer r2 = gameObject.AddComponent<SkinnedMeshRenderer>();
+        r2.sharedMesh = new Mesh();
+        // Merging into one sub-mesh with the transforms applied lets a single atlas material cover
+        // every part.
+        r2.sharedMesh.CombineMeshes(combiners.ToArray(), true, true);
+
+        Texture2D tex = new Texture2D(128, 128);
+        // The atlas may grow beyond 128 pixels to fit; each rect is in 0 to 1 atlas space, in the
+        // same order as the textures.
+        Rect[] rects = tex.PackTextures(textures.ToArray(), 0);
+
+        Vector2[] uvs = r2.sharedMesh.uv;
+        Vector2[] atlasUVS = new Vector2[uvs.Length];
+        int meshNumber = 0; int vertNumber = 0;
+        for (int j = 0; j < atlasUVS.Length; j++)
+        {
+            atlasUVS[j].x = Mathf.Lerp(rects[meshNumber].xMin, rects[meshNumber].xMax, uvs[j].x);
+            atlasUVS[j].y = Mathf.Lerp(rects[meshNumber].yMin, rects[meshNumber].yMax, uvs[j].y);
+            // The meshes' vertex ranges follow each other; when j passes the current mesh's end
+            // the next rect is used, so the vertex on the boundary still takes the previous rect.
+            if (j >= vertexStart[meshNumber] + vertNumber)
+            {
+                vertNumber += vertexStart[meshNumber];
+                meshNumber++;
+            }
+        }
+
+        Material mat = new Material(Shader.Find("Diffuse"));
+        mat.mainTexture = tex;
+        r2.sharedMesh.uv = atlasUVS;
+
+        r2.sharedMaterial = mat;
+
+        r2.bones = bones.ToArray();
+        r2.sharedMesh.boneWeights = boneWeights.ToArray();
+        r2.sharedMesh.bindposes = bindposes.ToArray();
+        r2.sharedMesh.RecalculateBounds();
+    }
+
+
+}
