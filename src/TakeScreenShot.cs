@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.IO;
+
+/// <summary>
+/// Saves a capture of the screen, SuperSize times its size, for GameOver_Controller's share.
+/// </summary>
+public class TakeScreenShot : MonoBehaviour
+{
+	public static TakeScreenShot Instance;
+
+	public int SuperSize = 2;
+	const string FileName = "ScreenShot.png";
+
+	void Awake ()
+	{
+		Instance = this;
+	}
+
+	/// <summary>
+	/// Each capture replaces the previous one.
+	/// </summary>
+	public void TakeHiResShot ()
+	{
+		Directory.CreateDirectory(Application.persistentDataPath);
+		string path = Path.Combine(Application.persistentDataPath, FileName);
+		Application.CaptureScreenshot(path, SuperSize);
+		Debug.Log("Screenshot saved: " + path);
+	}
+}
