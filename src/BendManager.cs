@@ -85,6 +85,7 @@ public class BendManager : MonoBehaviour
 	
 	void LateUpdate()
 	{
+		AssignNewStates();
 		UpdateCurrentState();
 	}
 

@@ -33,6 +33,12 @@ public class FemaleAnimationManager : MonoBehaviour {
 		
 		animationState = Run;
 	}
+
+	void Update () {
+		if(animationState != null){
+			animationState();
+		}
+	}
 	
 	public void Run(){
 

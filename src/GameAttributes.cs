@@ -143,6 +143,7 @@ public class GameAttributes: MyLoader
 		}
 		SetMaterialDistortion (Bend, Distance);
 		IsLoaded = true;
+		StartCoroutine(UpdateInLoop());
 	}
 	
 	

@@ -359,6 +359,7 @@ public class GameManager : MyLoader
     public void UpdateStarCount()
     {
         Stars_Local += 1;
+        Mgr_DailyMissions.Instance.UpdateStarCount();
     }
 
 

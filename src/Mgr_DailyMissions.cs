@@ -56,6 +56,10 @@ public class Mgr_DailyMissions : MonoBehaviour {
 		Pos_PopUp_Hidden = MissionPopUp.GetComponent<dfPanel> ().Position.y;
 		Pos_PopUp_Visible = Pos_PopUp_Hidden - 250f;
 	}
+
+	void Update () {
+		StartCoroutine(ManagePopUpVisibility());
+	}
 	void Construct_DailyMissions(){
 		
 		// Exactly five missions, one for each day. RewardUserWithBonus and the status panel both
