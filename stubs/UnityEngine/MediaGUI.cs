@@ -51,6 +51,12 @@ namespace UnityEngine
         /// <summary>The labels drawn during the latest frame's OnGUI (cleared when a new frame draws).</summary>
         public static readonly List<LabelCall> Labels = new List<LabelCall>();
 
+        internal static void Reset()
+        {
+            Labels.Clear();
+            s_Frame = -1;
+        }
+
         public static void Label(Rect position, string text, GUIStyle style)
         {
             if (Time.frameCount != s_Frame)

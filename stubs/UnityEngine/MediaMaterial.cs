@@ -124,7 +124,7 @@ namespace UnityEngine
         public Vector2 GetTextureScale(string propertyName)
         {
             Vector2 v;
-            return m_Scales.TryGetValue(propertyName, out v) ? v : Vector2.one;
+            return m_Scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f);
         }
     }
 }

@@ -119,16 +119,6 @@ namespace UnityEngine
             }
         }
 
-        public int[] GetTriangles(int submesh)
-        {
-            if (submesh < 0 || submesh >= m_SubMeshes.Count)
-            {
-                Debug.LogError("Failed getting triangles. Submesh index is out of bounds.");
-                return new int[0];
-            }
-            return (int[])m_SubMeshes[submesh].Clone();
-        }
-
         public void SetTriangles(int[] triangles, int submesh)
         {
             int[] t = triangles ?? new int[0];
