@@ -27,8 +27,6 @@ public class Input_Manager : MonoBehaviour
     void Update()
     {
 
-        if (Input.GetKeyUp(KeyCode.Escape))
-            Application.Quit();
         // DetectMouseDrags, DetectMouseDoubleClicks and DetectJoySticks run only when called here;
         // only touches are read now.
         DetechHandheldTouches();
