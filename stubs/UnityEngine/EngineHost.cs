@@ -68,7 +68,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys every object (no messages) and clears assets, registered resources,
-        /// time, input, coroutines and invokes, the quit flag, logs and opened URLs; Random is
+        /// time and the frame time, input, coroutines and invokes, the quit flag, logs and opened URLs; Random is
         /// seeded to a fixed value. PlayerPrefs are emptied, or with <paramref name="keepPrefs"/>
         /// kept as after a restart of the program (unsaved changes written, then read back).</summary>
         public static void Reset(bool keepPrefs = false)
@@ -79,6 +79,7 @@ namespace UnityEngine
             Resources.Reset();
             Time.Reset();
             Input.Reset();
+            FrameTime = 1f / 30f;
             QuitRequested = false;
             InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             OpenedURLs.Clear();
