@@ -84,15 +84,15 @@ public class SkinnedMeshCombiner : MonoBehaviour
         int meshNumber = 0; int vertNumber = 0;
         for (int j = 0; j < atlasUVS.Length; j++)
         {
-            atlasUVS[j].x = Mathf.Lerp(rects[meshNumber].xMin, rects[meshNumber].xMax, uvs[j].x);
-            atlasUVS[j].y = Mathf.Lerp(rects[meshNumber].yMin, rects[meshNumber].yMax, uvs[j].y);
-            // The meshes' vertex ranges follow each other; when j passes the current mesh's end
-            // the next rect is used, so the vertex on the boundary still takes the previous rect.
+            // The meshes' vertex ranges follow each other; when j reaches the current mesh's end
+            // the next rect is used.
             if (j >= vertexStart[meshNumber] + vertNumber)
             {
                 vertNumber += vertexStart[meshNumber];
                 meshNumber++;
             }
+            atlasUVS[j].x = Mathf.Lerp(rects[meshNumber].xMin, rects[meshNumber].xMax, uvs[j].x);
+            atlasUVS[j].y = Mathf.Lerp(rects[meshNumber].yMin, rects[meshNumber].yMax, uvs[j].y);
         }
 
         Material mat = new Material(Shader.Find("Diffuse"));
