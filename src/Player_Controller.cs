@@ -319,6 +319,9 @@ public class Player_Controller : MonoBehaviour {
 		Alive = false;
 		GameManager.Instance.IsPlayerRunning = false;
 		ClearStumble();
+		// Their state functions would replay the run clips over the death and the smash.
+		PlayerAnim.animationState = PlayerAnim.DoNothing;
+		ChaserAnim.animationState = null;
 		if(FromStumble){
 			PlayerAnim.DeadFallDown();
 		}else{
@@ -326,7 +329,6 @@ public class Player_Controller : MonoBehaviour {
 		}
 		Chaser.ActivateSmash();
 		ChaserAnim.Smash();
-		Camera_Controller.Instance.ActiveShake();
 		Invoke("ShowRestartChance", CrashDelay);
 	}
 
