@@ -325,7 +325,7 @@ namespace Example
             objects.Power_Set = Asset(power.gameObject);
 
             objects.Barricade_Small = Asset(Obstacle("Barricade_Small", Obstacle_Controller.ObstacleType.Jumpable, 0.5f, 1f, 0.5f));
-            objects.Barricade_Large = Asset(Obstacle("Barricade_Large", Obstacle_Controller.ObstacleType.Duckable, 2f, 1f, 0.5f));
+            objects.Barricade_Large = Asset(Obstacle("Barricade_Large", Obstacle_Controller.ObstacleType.Duckable, 1.5f, 2f, 0.5f));
             objects.Loco_Bus = Asset(Obstacle("Loco_Bus", Obstacle_Controller.ObstacleType.Normal, 1.5f, 3f, 10f));
             objects.Loco_Truck_1 = Asset(Obstacle("Loco_Truck_1", Obstacle_Controller.ObstacleType.Normal, 1.5f, 3f, 8f));
         }

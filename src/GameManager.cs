@@ -371,8 +371,8 @@ public class GameManager : MyLoader
 
 
     /// <summary>
-    /// Score_Muliplier is set from the DoubleX power-up, but the score increment in
-    /// UpdateFloatScore uses Multiplier_Local.
+    /// Score_Muliplier is Multiplier_Local, doubled while the DoubleX power-up lasts; the score
+    /// increment in UpdateFloatScore uses it.
     /// </summary>
     void UpdateScoreCount()
     {
@@ -444,8 +444,7 @@ public class GameManager : MyLoader
 
     /// <summary>
     /// Runs once per install, guarded by KEY_EN_DONE in Start. It writes encoded copies of the
-    /// existing plain totals so the checks in the getters match on first use. Stars get no encoded
-    /// copy here.
+    /// existing plain totals so the checks in the getters match on first use.
     /// </summary>
     void EnDataForFirstTime()
     {
@@ -457,6 +456,7 @@ public class GameManager : MyLoader
         PlayerPrefs.SetString (KEY_TOTAL_COINS_EN, en (temp_coins));
         PlayerPrefs.SetString (KEY_TOTAL_KEYS_EN, en (temp_keys));
         PlayerPrefs.SetString (KEY_MAX_SCORE_EN, en (temp_score));
+        PlayerPrefs.SetString (KEY_TOTAL_STARS_EN, en (PlayerPrefs.GetInt("Stars_Total", DEFAULT_NUMBER_OF_STARS)));
 
     }
 
@@ -709,7 +709,7 @@ public class GameManager : MyLoader
 
     public float UpdateFloatScore(float FloatScore)
     {
-        FloatScore += (Time.deltaTime * Multiplier_Local);
+        FloatScore += (Time.deltaTime * Score_Muliplier);
         return FloatScore;
     }
 
