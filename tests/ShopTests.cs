@@ -1,0 +1,63 @@
+using Services;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ShopTests : SceneTest
+    {
+        /// <summary>Job 15 behind the lock: the shop opens and goes back to the locked menu, the buy dialog dims it, an unpaid purchase adds nothing and a paid one the pack, the no-coins pop-up shows and hides.</summary>
+        [Fact]
+        public void ShopSellsCoinsAndGoesBack()
+        {
+            ToMenu();
+            var shop = Shop_Controller.Instance;
+            var panel = shop.MainObject.GetComponent<dfPanel>();
+            var buy = Buy_Controller.Instance;
+            var game = GameManager.Instance;
+            Do("click MainUI_Controller OnClick_ShopButton");
+            Assert.True(shop.IsShopVisible && panel.gameObject.activeSelf && panel.IsVisible);
+
+            buy.ShowHide_Buy_Coins(true, false);
+            Assert.Equal(0.6f, panel.Opacity);
+            Do("click Buy_Controller OnClick_Buy_1");
+            Assert.False(buy.MainObject.activeSelf);
+            Assert.Equal((1f, 0), (panel.Opacity, game.GetTotalCoins()));
+            buy.ShowHide_Buy_Coins(true, false);
+            AppStore.NextPurchasePaid = true;
+            Do("click Buy_Controller OnClick_Buy_1");
+            Assert.False(buy.MainObject.activeSelf);
+            Assert.Equal(10000, game.GetTotalCoins());
+
+            var noCoins = No_Coins_Controller.Instance;
+            noCoins.ShowHide_No_Coins(true);
+            Assert.True(noCoins.MainObject.activeSelf);
+            Do("click No_Coins_Controller OnClick_Cancel");
+            Assert.False(noCoins.MainObject.activeSelf);
+
+            int shown = game.GameReplayCount;
+            Do("click Shop_Controller OnClick_BackButton");
+            Assert.False(shop.IsShopVisible || panel.gameObject.activeSelf);
+            Assert.False(MainUI_Controller.Instance.MainObject.activeSelf);
+            Assert.True(GameOver_Controller.Instance.isGameOverVisible && UserPopUp.Instance.UserDialog_List[7].activeSelf);
+            Assert.Equal(shown + 1, game.GameReplayCount);
+            AssertNoExceptions();
+        }
+
+        /// <summary>The store answers unpaid unless a test pays the next purchase, and only that one; a paid ads-free purchase is not asked again and stops the full-screen ads.</summary>
+        [Fact]
+        public void StorePaysOnlyThePurchaseATestPaysFor()
+        {
+            ToMenu();
+            AppStore.NextPurchasePaid = true;
+            Do("click MainUI_Controller OnClick_Remove_Ads");
+            Do("click MainUI_Controller OnClick_Remove_Ads");
+            Do("back");
+            Assert.Equal(0, AdNetwork.FullScreenAdsShown);
+            Buy_Controller.Instance.ShowHide_Buy_Coins(true, false);
+            Do("click Buy_Controller OnClick_Buy_1");
+            Assert.Equal(0, GameManager.Instance.GetTotalCoins());
+            Assert.Equal(new[] { "remove_ads", "coins_pack_1" }, AppStore.Requested);
+            AssertNoExceptions();
+        }
+    }
+}
