@@ -9,22 +9,11 @@ using UnityEngine;
 /// </summary>
 public abstract class dfControl : MonoBehaviour
 {
-    bool    isEnabled = true;
-    bool    isVisible = true;
-    float   opacity   = 1f;
-    Vector3 position;
+    float opacity = 1f;
 
-    public bool IsEnabled
-    {
-        get { return isEnabled; }
-        set { isEnabled = value; }
-    }
+    public bool IsEnabled { get; set; } = true;
 
-    public bool IsVisible
-    {
-        get { return isVisible; }
-        set { isVisible = value; }
-    }
+    public bool IsVisible { get; set; } = true;
 
     public float Opacity
     {
@@ -33,9 +22,5 @@ public abstract class dfControl : MonoBehaviour
     }
 
     /// <summary>Position relative to the parent control, in pixels; y grows downward.</summary>
-    public Vector3 Position
-    {
-        get { return position; }
-        set { position = value; }
-    }
+    public Vector3 Position { get; set; }
 }

@@ -5,9 +5,6 @@ namespace UnityEngine
 {
     public enum WrapMode
     {
-        Default = 0,
-        Once = 1,
-        Clamp = 1,
         Loop = 2,
         PingPong = 4,
         ClampForever = 8
@@ -112,16 +109,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (AnimationState s in m_States.Values)
-                    if (s.enabled) return true;
-                return false;
-            }
-        }
-
         public bool IsPlaying(string name)
         {
             AnimationState s = this[name];
@@ -158,11 +145,6 @@ namespace UnityEngine
             Play(animation);
         }
 
-        public void CrossFade(string animation, float fadeLength)
-        {
-            Play(animation);
-        }
-
         /// <summary>Stops every clip and rewinds it.</summary>
         public void Stop()
         {
@@ -171,14 +153,6 @@ namespace UnityEngine
                 s.enabled = false;
                 s.time = 0f;
             }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s == null) return;
-            s.enabled = false;
-            s.time = 0f;
         }
 
         protected internal override void EngineFrame()

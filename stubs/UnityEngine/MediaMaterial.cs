@@ -32,7 +32,6 @@ namespace UnityEngine
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
         public Material(Shader shader)
         {
@@ -50,7 +49,6 @@ namespace UnityEngine
             m_Floats = new Dictionary<string, float>(source.m_Floats);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
-            m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
         }
 
         public Shader shader { get; set; }
@@ -65,18 +63,6 @@ namespace UnityEngine
         {
             get { return GetTexture("_MainTex"); }
             set { SetTexture("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
         }
 
         public void SetColor(string propertyName, Color value) { m_Vectors[propertyName] = value; }
@@ -117,14 +103,6 @@ namespace UnityEngine
         {
             Vector2 v;
             return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero;
-        }
-
-        public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
-
-        public Vector2 GetTextureScale(string propertyName)
-        {
-            Vector2 v;
-            return m_Scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f);
         }
     }
 }

@@ -40,6 +40,12 @@ namespace UnityEngine
             return Coroutines.Start(this, routine, methodName);
         }
 
+        /// <summary>Stops the coroutines this script started by that name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Coroutines.Stop(this, methodName);
+        }
+
         public void StopAllCoroutines()
         {
             Coroutines.StopAll(this);

@@ -37,24 +37,13 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        private Vector3 m_Center = Vector3.zero;
-        private Vector3 m_Size = Vector3.one;
+        public Vector3 center { get; set; }
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        public Vector3 size
-        {
-            get { return m_Size; }
-            set { m_Size = value; }
-        }
+        public Vector3 size { get; set; } = Vector3.one;
 
         internal override void GetWorldBox(out Vector3 min, out Vector3 max)
         {
-            BoxToWorld(transform, m_Center, m_Size, out min, out max);
+            BoxToWorld(transform, center, size, out min, out max);
         }
     }
 
@@ -63,31 +52,14 @@ namespace UnityEngine
     {
         private const float GroundTolerance = 1e-4f;
 
-        private float m_Height = 2f;
-        private float m_Radius = 0.5f;
-        private Vector3 m_Center = Vector3.zero;
-        private bool m_IsGrounded;
+        public float height { get; set; } = 2f;
 
-        public float height
-        {
-            get { return m_Height; }
-            set { m_Height = value; }
-        }
+        public float radius { get; set; } = 0.5f;
 
-        public float radius
-        {
-            get { return m_Radius; }
-            set { m_Radius = value; }
-        }
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
+        public Vector3 center { get; set; }
 
         /// <summary>Whether the last Move ended on the ground going down (or level).</summary>
-        public bool isGrounded { get { return m_IsGrounded; } }
+        public bool isGrounded { get; private set; }
 
         /// <summary>Moves the transform by <paramref name="motion"/>; the capsule's bottom is not let
         /// below y = 0, and resting there while not moving up grounds it.</summary>
@@ -98,16 +70,16 @@ namespace UnityEngine
             Vector3 min, max;
             GetWorldBox(out min, out max);
             if (min.y < 0f) t.position = t.position + new Vector3(0f, -min.y, 0f);
-            m_IsGrounded = min.y <= GroundTolerance && motion.y <= 0f;
+            isGrounded = min.y <= GroundTolerance && motion.y <= 0f;
         }
 
         internal override void GetWorldBox(out Vector3 min, out Vector3 max)
         {
             Transform t = transform;
             Vector3 s = t.lossyScale;
-            float r = m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.z));
-            float h = Mathf.Max(m_Height * Mathf.Abs(s.y) * 0.5f, r);
-            Vector3 c = t.TransformPoint(m_Center);
+            float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.z));
+            float h = Mathf.Max(height * Mathf.Abs(s.y) * 0.5f, r);
+            Vector3 c = t.TransformPoint(center);
             min = new Vector3(c.x - r, c.y - h, c.z - r);
             max = new Vector3(c.x + r, c.y + h, c.z + r);
         }
