@@ -155,9 +155,7 @@ namespace Example
             freeCoins.PanelCollect = Panel("Panel_Collect", freeCoins.transform);
             freeCoins.Congrats_Label = Add<dfLabel>("LBL_Congrats", freeCoins.PanelCollect.transform);
             var promo = popUps.UserDialog_List[6].AddComponent<PromoController>();
-            promo.Ad_Title = Add<dfLabel>("Ad_Title", promo.transform).transform;
-            promo.Ad_Desc = Add<dfLabel>("Ad_Desc", promo.transform).transform;
-            promo.Ad_Icon = Add<dfWebSprite>("Ad_Icon", promo.transform).transform;
+            (promo.Ad_Title, promo.Ad_Desc, promo.Ad_Icon) = Promo(promo.transform);
 
             var quit = Add<QCD_Controller>("QCD_Controller");
             for (int i = 0; i < 4; i++)
@@ -170,9 +168,7 @@ namespace Example
             gameOver.LabelLocalCoins = Add<dfLabel>("LBL_LocalCoins", over).transform;
             gameOver.NewHighScore = Add<dfLabel>("LBL_NewHighScore", over).transform;
             gameOver.Confetti = Add<ParticleSystem>("Confetti", over).transform;
-            gameOver.Ad_Title = Add<dfLabel>("Ad_Title", over).transform;
-            gameOver.Ad_Desc = Add<dfLabel>("Ad_Desc", over).transform;
-            gameOver.Ad_Icon = Add<dfWebSprite>("Ad_Icon", over).transform;
+            (gameOver.Ad_Title, gameOver.Ad_Desc, gameOver.Ad_Icon) = Promo(over);
             var ads = Add<AdPanelController>("AdPanelController", over);
             ads.PromoButton_1 = Button("Btn_Promo_1", ads.transform);
             ads.PromoButton_2 = Button("Btn_Promo_2", ads.transform);
@@ -230,6 +226,10 @@ namespace Example
                 .Select(i => Put(Obj("Player_" + (i + 1), mainUI.AllPlayerObject.transform, typeof(Animation)), i % 3 == 0 || i == 5 ? 5f : 2f, 0f, spotZ[i])).ToList();
             players.Player_Button_List = new[] { Button("Btn_Player_1", menu) }.Concat(mainUI.Player_Button_List.Select(b => b.gameObject)).ToList();
         }
+
+        /// <summary>A promotion's title, text and icon, as PromoController and GameOver_Controller show it.</summary>
+        static (Transform, Transform, Transform) Promo(Transform parent) =>
+            (Add<dfLabel>("Ad_Title", parent).transform, Add<dfLabel>("Ad_Desc", parent).transform, Add<dfWebSprite>("Ad_Icon", parent).transform);
 
         static PlayerBtn_Controller UnlockButton(int player, Transform menu)
         {
@@ -425,9 +425,8 @@ namespace Example
         {
             var loco = Put(Obj("Loco_Parent", parent, typeof(DynamicLocomotive_Controller)), Lane(lane), 0f, z);
             loco.tag = "Loco_Parent";
-            var node = Put(Obj("Node_" + type, loco.transform, typeof(ObjectNode)), 0f, 0f, 0f).GetComponent<ObjectNode>();
-            node.ObjType = type;
-            loco.GetComponent<DynamicLocomotive_Controller>().PrefabNode = node;
+            // Lane 2, the middle one, puts the node at the vehicle's own place.
+            loco.GetComponent<DynamicLocomotive_Controller>().PrefabNode = Node(loco.transform, type, 2, 0f);
         }
 
         static void Signs(Transform parent, int lane, float z)

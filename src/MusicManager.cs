@@ -9,8 +9,8 @@ public class MusicManager : MonoBehaviour
 	public static MusicManager Instance;
 
 	public AudioClip GameMusic;
-	public float FG_Volume = 1.0f;
-	public float BG_Volume = 0.4f;
+	const float FG_Volume = 1.0f;
+	const float BG_Volume = 0.4f;
 
 	AudioSource Source;
 

@@ -30,21 +30,12 @@ public class Player_Controller : MonoBehaviour {
 	/// </summary>
 	public float LaneChangeSpeed = 12f;
 	public float JumpHeight = 2.2f;
-	public float Gravity = 50f;
 	public float StartSpeed = 20f;
 	public float TopSpeed = 32f;
 	/// <summary>
 	/// Units per second added to MoveSpeed each second, so 20 to 32 takes two minutes.
 	/// </summary>
 	public float SpeedRise = 0.1f;
-	/// <summary>
-	/// Seconds the chaser stays close after a stumble; a second stumble within them is a crash.
-	/// </summary>
-	public float StumbleWindow = 3f;
-	/// <summary>
-	/// Seconds from a crash to the second-chance popup.
-	/// </summary>
-	public float CrashDelay = 1f;
 
 	public LanePosition CurrentLane = LanePosition.Lane_Middle;
 	public float MoveSpeed;
@@ -54,6 +45,11 @@ public class Player_Controller : MonoBehaviour {
 	public bool isJump;
 	public bool isBarSlide;
 
+	private const float Gravity = 50f;
+	// Seconds the chaser stays close after a stumble; a second stumble within them is a crash.
+	private const float StumbleWindow = 3f;
+	// Seconds from a crash to the second-chance popup.
+	private const float CrashDelay = 1f;
 	// A swipe down in the air drops at this many times the jump's take-off speed.
 	private const float DropFactor = 2f;
 	// The controller's height while rolling, as a part of its normal height.
@@ -72,15 +68,14 @@ public class Player_Controller : MonoBehaviour {
 	private float NormalHeight;
 	private Vector3 NormalCenter;
 
-	private bool ChaserClose;
-	private float ChaseTimer;
+	// The chaser is close while this counts down after a stumble.
+	private float ChaseTimeLeft;
 
 	private GameObject CoinHitObject;
 	private float CoinHitTimer;
 
 	private bool Frozen;
 	private float FreezeTimer;
-	private Transform FreezeCamera;
 	private Vector3 FreezeCameraPosition;
 	private Quaternion FreezeCameraRotation;
 	private Vector3 FreezeCameraOffset;
@@ -102,18 +97,9 @@ public class Player_Controller : MonoBehaviour {
 	}
 
 	void Start(){
-		AnimationManager[] anims = GetComponentsInChildren<AnimationManager>();
-		if(anims.Length > 0){
-			PlayerAnim = anims[0];
-		}
-		Female_Controller[] chasers = GetComponentsInChildren<Female_Controller>();
-		if(chasers.Length > 0){
-			Chaser = chasers[0];
-		}
-		FemaleAnimationManager[] chaserAnims = GetComponentsInChildren<FemaleAnimationManager>();
-		if(chaserAnims.Length > 0){
-			ChaserAnim = chaserAnims[0];
-		}
+		PlayerAnim = FirstInChildren<AnimationManager>();
+		Chaser = FirstInChildren<Female_Controller>();
+		ChaserAnim = FirstInChildren<FemaleAnimationManager>();
 		Transform coinHit = Utils.FindChildByName(transform, CoinHitName);
 		if(coinHit != null){
 			CoinHitObject = coinHit.gameObject;
@@ -179,13 +165,7 @@ public class Player_Controller : MonoBehaviour {
 	/// seconds.
 	/// </summary>
 	public void InitiatePlayer(){
-		CancelInvoke();
-		EndFreeze();
 		PutAtStart();
-		Alive = true;
-		FastRunActive = false;
-		FastRunTracked = false;
-		ClearStumble();
 		if(Chaser){
 			// The chaser starts close and falls back as the run begins.
 			Chaser.CancelChasePlayer();
@@ -281,7 +261,7 @@ public class Player_Controller : MonoBehaviour {
 		}
 
 		if(IsChangingLane()){
-			if(ChaserClose){
+			if(ChaseTimeLeft > 0f){
 				Crash(true);
 			}else{
 				Stumble();
@@ -308,8 +288,7 @@ public class Player_Controller : MonoBehaviour {
 	/// </summary>
 	void Stumble(){
 		CurrentLane = PreviousLane;
-		ChaserClose = true;
-		ChaseTimer = 0f;
+		ChaseTimeLeft = StumbleWindow;
 		Mgr_Missions.Instance.UpdateStumbleCount();
 		Chaser.ChasePlayer();
 		Camera_Controller.Instance.ActiveShake();
@@ -318,7 +297,7 @@ public class Player_Controller : MonoBehaviour {
 	void Crash(bool FromStumble){
 		Alive = false;
 		GameManager.Instance.IsPlayerRunning = false;
-		ClearStumble();
+		ChaseTimeLeft = 0f;
 		// Their state functions would replay the run clips over the death and the smash.
 		PlayerAnim.animationState = PlayerAnim.DoNothing;
 		ChaserAnim.animationState = null;
@@ -365,10 +344,10 @@ public class Player_Controller : MonoBehaviour {
 		}
 		Frozen = true;
 		FreezeTimer = 0f;
-		FreezeCamera = Camera_Controller.Instance.transform;
-		FreezeCameraPosition = FreezeCamera.position;
-		FreezeCameraRotation = FreezeCamera.rotation;
-		FreezeCameraOffset = FreezeCamera.position - transform.position;
+		Transform camera = Camera_Controller.Instance.transform;
+		FreezeCameraPosition = camera.position;
+		FreezeCameraRotation = camera.rotation;
+		FreezeCameraOffset = camera.position - transform.position;
 		Camera_Controller.Instance.enabled = false;
 	}
 
@@ -406,14 +385,8 @@ public class Player_Controller : MonoBehaviour {
 	/// Start over: at the start position in the middle lane, alive and not running.
 	/// </summary>
 	public void Reset_SO(){
-		CancelInvoke();
-		EndFreeze();
 		PutAtStart();
-		Alive = true;
 		GameManager.Instance.IsPlayerRunning = false;
-		FastRunActive = false;
-		FastRunTracked = false;
-		ClearStumble();
 		HideCoinHit();
 		PlayerAnim.Reset_SO();
 		Chaser.Reset_SO();
@@ -424,15 +397,7 @@ public class Player_Controller : MonoBehaviour {
 	/// Continue after a crash: alive again where it stopped.
 	/// </summary>
 	public void Reset_CO(){
-		CancelInvoke();
-		EndFreeze();
-		Alive = true;
-		isRoll = false;
-		isJump = false;
-		isBarSlide = false;
-		VerticalSpeed = 0f;
-		SetControllerLow(false);
-		ClearStumble();
+		Revive();
 		PlayerAnim.Reset_CO();
 		Chaser.Reset_CO();
 		ChaserAnim.Reset_CO();
@@ -463,18 +428,39 @@ public class Player_Controller : MonoBehaviour {
 		return Mathf.Sqrt(2f * Gravity * JumpHeight);
 	}
 
+	T FirstInChildren<T>(){
+		T[] all = GetComponentsInChildren<T>();
+		return all.Length > 0 ? all[0] : default(T);
+	}
+
+	/// <summary>
+	/// Alive again with no jump, roll, stumble, pending crash popup or camera turn left over.
+	/// </summary>
+	void Revive(){
+		CancelInvoke();
+		EndFreeze();
+		Alive = true;
+		isRoll = false;
+		isJump = false;
+		isBarSlide = false;
+		VerticalSpeed = 0f;
+		SetControllerLow(false);
+		ChaseTimeLeft = 0f;
+	}
+
+	/// <summary>
+	/// Revived at the start position in the middle lane at StartSpeed, with no fast run.
+	/// </summary>
 	void PutAtStart(){
+		Revive();
 		Vector3 pos = StartPosition;
 		pos.x = LaneX(LanePosition.Lane_Middle);
 		transform.position = pos;
 		CurrentLane = LanePosition.Lane_Middle;
 		PreviousLane = LanePosition.Lane_Middle;
 		MoveSpeed = StartSpeed;
-		VerticalSpeed = 0f;
-		isRoll = false;
-		isJump = false;
-		isBarSlide = false;
-		SetControllerLow(false);
+		FastRunActive = false;
+		FastRunTracked = false;
 	}
 
 	/// <summary>
@@ -492,21 +478,16 @@ public class Player_Controller : MonoBehaviour {
 		CharController.center = center;
 	}
 
-	void ClearStumble(){
-		ChaserClose = false;
-		ChaseTimer = 0f;
-	}
-
 	/// <summary>
 	/// The chaser falls back once StumbleWindow seconds pass without another stumble.
 	/// </summary>
 	void UpdateChaser(float dt){
-		if(!ChaserClose){
+		if(ChaseTimeLeft <= 0f){
 			return;
 		}
-		ChaseTimer += dt;
-		if(ChaseTimer >= StumbleWindow){
-			ClearStumble();
+		ChaseTimeLeft -= dt;
+		if(ChaseTimeLeft <= 0f){
+			ChaseTimeLeft = 0f;
 			Chaser.CancelChasePlayer();
 		}
 	}
@@ -546,8 +527,9 @@ public class Player_Controller : MonoBehaviour {
 			return;
 		}
 		float angle = 360f * FreezeTimer / FreezeTime;
-		FreezeCamera.position = transform.position + Quaternion.Euler(0f, angle, 0f) * FreezeCameraOffset;
-		FreezeCamera.LookAt(transform.position + Vector3.up);
+		Transform camera = Camera_Controller.Instance.transform;
+		camera.position = transform.position + Quaternion.Euler(0f, angle, 0f) * FreezeCameraOffset;
+		camera.LookAt(transform.position + Vector3.up);
 	}
 
 	void EndFreeze(){
@@ -555,11 +537,9 @@ public class Player_Controller : MonoBehaviour {
 			return;
 		}
 		Frozen = false;
-		if(FreezeCamera){
-			FreezeCamera.position = FreezeCameraPosition;
-			FreezeCamera.rotation = FreezeCameraRotation;
-		}
 		if(Camera_Controller.Instance){
+			Camera_Controller.Instance.transform.position = FreezeCameraPosition;
+			Camera_Controller.Instance.transform.rotation = FreezeCameraRotation;
 			Camera_Controller.Instance.enabled = true;
 		}
 	}

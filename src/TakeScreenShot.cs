@@ -8,7 +8,7 @@ public class TakeScreenShot : MonoBehaviour
 {
 	public static TakeScreenShot Instance;
 
-	public int SuperSize = 2;
+	const int SuperSize = 2;
 	const string FileName = "ScreenShot.png";
 
 	void Awake ()
