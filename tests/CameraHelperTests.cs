@@ -5,13 +5,6 @@ namespace Game.Tests
 {
     public class CameraHelperTests : EngineTest
     {
-        static T Make<T>(Vector3 at) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.transform.position = at;
-            return go.AddComponent<T>();
-        }
-
         static void Near(Vector3 want, Vector3 got)
         {
             Assert.True(Vector3.Distance(want, got) < 0.05f, want + " != " + got);

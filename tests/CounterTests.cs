@@ -5,13 +5,6 @@ namespace Game.Tests
 {
     public class CounterTests : EngineTest
     {
-        static T Make<T>(bool active = true) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.SetActive(active);
-            return go.AddComponent<T>();
-        }
-
         /// <summary>Job 22: at 32 frames a second (exact in floats) the counters show 32 and count the one shown renderer.</summary>
         [Fact]
         public void CountersShowTheirFigures()
@@ -22,7 +15,7 @@ namespace Game.Tests
             var calls = Make<GUIText>().gameObject.AddComponent<DrawCallCounter>();
             Make<MeshRenderer>();
             Make<MeshRenderer>().enabled = false;
-            Make<MeshRenderer>(false);
+            Make<MeshRenderer>(active: false);
             EngineHost.StartScene();
             EngineHost.FrameTime = 1f / 32f;
             EngineHost.Run(1);

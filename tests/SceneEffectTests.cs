@@ -6,13 +6,6 @@ namespace Game.Tests
 {
     public class SceneEffectTests : EngineTest
     {
-        static T Make<T>(Vector3 at) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.transform.position = at;
-            return go.AddComponent<T>();
-        }
-
         static Transform Child(Transform parent, Vector3 at, string name = "Child")
         {
             Transform t = new GameObject(name).transform;

@@ -27,6 +27,15 @@ namespace Game.Tests
                 Directory.Delete(prefsFolder, true);
         }
 
+        /// <summary>A new object named after the component it is given, at a position.</summary>
+        protected static T Make<T>(Vector3 at = default, bool active = true) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.transform.position = at;
+            go.SetActive(active);
+            return go.AddComponent<T>();
+        }
+
         protected static void AssertNoExceptions()
         {
             Assert.DoesNotContain(EngineHost.Logs, line => line.StartsWith("Exception:"));
