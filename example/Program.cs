@@ -16,7 +16,7 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        const string Usage = "commands: swipe left|right|up|down, back, click OBJECT METHOD, pause, resume, video on|off, wait SECONDS, status, quit";
+        const string Usage = "commands: swipe left|right|up|down, back, click OBJECT METHOD, screen, pause, resume, video on|off, wait SECONDS, status, quit";
 
         static bool RealTime;
         static readonly Stopwatch Clock = new Stopwatch();
@@ -91,6 +91,11 @@ namespace Example
                     else
                         target.SendMessage(words[2]);
                     break;
+                case "screen":
+                    foreach (dfControl control in UnityEngine.Object.FindObjectsOfType(typeof(dfControl)))
+                        if (Shown(control.transform))
+                            output.WriteLine(PathOf(control.transform) + (control is dfLabel label ? ": \"" + label.Text + "\"" : ""));
+                    break;
                 case "pause":
                 case "resume":
                     foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
@@ -116,6 +121,20 @@ namespace Example
                 Time.time, game.IsPlayerRunning, game.Score_String ?? game.Score_Local.ToString("D6"), game.Coins_Local, game.Stars_Local,
                 player.CurrentLane, player.MoveSpeed);
         }
+
+        /// <summary>Whether a screen would show it: it and every control above it visible, with opacity above 0.</summary>
+        static bool Shown(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                dfControl control = t.GetComponent<dfControl>();
+                if (control != null && (!control.IsVisible || control.Opacity <= 0f))
+                    return false;
+            }
+            return true;
+        }
+
+        static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
         static bool Unknown(string line, TextWriter output)
         {

@@ -43,10 +43,13 @@ namespace Example
             var inGame = Panel("Container_InGame", null, false).transform;
             game.Container_InGame = inGame.gameObject;
             Add<dfLabel>("LBL_DailyCoinCounter", inGame);
+            Bind(Add<dfLabel>("LBL_Score", inGame), game, "Score_String");
+            Bind(Add<dfLabel>("LBL_Coins", inGame), game, "Coins_Local");
             game.Fast_Panel_Button = Panel("Panel_FastRun", inGame);
             game.Container_PauseMenu = Panel("Container_PauseMenu", null, false);
             game.MissionSetParent = MissionSet(game.Container_PauseMenu.transform);
             game.Container_ResumeCounter = Panel("Container_ResumeCounter", null, false);
+            Bind(Add<dfLabel>("LBL_Counter", game.Container_ResumeCounter.transform), game, "ResumeTimerTicks");
             Add<Mgr_DailyMissions>("Mgr_DailyMissions").MissionPopUp = PopUp("DailyMissionPopUp", inGame);
             Add<FastRun>("FastRun").FastPanel = game.Fast_Panel_Button;
 
@@ -163,9 +166,9 @@ namespace Example
 
             var gameOver = Add<GameOver_Controller>("GameOver_Controller");
             var over = (gameOver.MainObject = Panel("Panel_GameOver", gameOver.transform, false)).transform;
-            gameOver.LabelTotalCoins = Add<dfLabel>("LBL_TotalCoins", over).transform;
-            gameOver.LabelLocalScore = Add<dfLabel>("LBL_LocalScore", over).transform;
-            gameOver.LabelLocalCoins = Add<dfLabel>("LBL_LocalCoins", over).transform;
+            gameOver.LabelTotalCoins = Bind(Add<dfLabel>("LBL_TotalCoins", over), gameOver, "Coins_Total");
+            gameOver.LabelLocalScore = Bind(Add<dfLabel>("LBL_LocalScore", over), gameOver, "Score_Local");
+            gameOver.LabelLocalCoins = Bind(Add<dfLabel>("LBL_LocalCoins", over), gameOver, "Coins_Local");
             gameOver.NewHighScore = Add<dfLabel>("LBL_NewHighScore", over).transform;
             gameOver.Confetti = Add<ParticleSystem>("Confetti", over).transform;
             (gameOver.Ad_Title, gameOver.Ad_Desc, gameOver.Ad_Icon) = Promo(over);
@@ -212,6 +215,8 @@ namespace Example
             var mainUI = Add<MainUI_Controller>("MainUI_Controller");
             var menu = (mainUI.MainObject = Panel("Panel_MainMenu", mainUI.transform, false)).transform;
             mainUI.TopPanel = Panel("Panel_Top", menu).transform;
+            Bind(Add<dfLabel>("LBL_TotalCoin", mainUI.TopPanel), mainUI, "TotalCoin");
+            Bind(Add<dfLabel>("LBL_TotalStar", mainUI.TopPanel), mainUI, "TotalStar");
             mainUI.Icon_Sound = Add<dfSprite>("Icon_Sound", menu).transform;
             mainUI.Remove_Ads_Button = Button("Btn_RemoveAds", menu);
             mainUI.FreeCoinsButton = Add<dfButton>("Btn_FreeCoins", menu);
@@ -230,6 +235,14 @@ namespace Example
         /// <summary>A promotion's title, text and icon, as PromoController and GameOver_Controller show it.</summary>
         static (Transform, Transform, Transform) Promo(Transform parent) =>
             (Add<dfLabel>("Ad_Title", parent).transform, Add<dfLabel>("Ad_Desc", parent).transform, Add<dfWebSprite>("Ad_Icon", parent).transform);
+
+        /// <summary>A property binding on the label: its text follows the source's member each frame.</summary>
+        static Transform Bind(dfLabel label, Component source, string member)
+        {
+            var binding = label.gameObject.AddComponent<dfPropertyBinding>();
+            (binding.DataSource, binding.DataMember, binding.DataTarget) = (source, member, label);
+            return label.transform;
+        }
 
         static PlayerBtn_Controller UnlockButton(int player, Transform menu)
         {

@@ -27,7 +27,11 @@ namespace Game.Tests
             Assert.Equal((10 + coins, 3, score), (game.GetTotalCoins(), game.GetTotalStars(), game.GetMaxScore()));
             Do("wait 1");
             Assert.Equal("New High Score", over.NewHighScore.GetComponent<dfLabel>().Text);
-            Assert.Equal((10 + coins, coins, score), (over.Coins_Total, over.Coins_Local, over.Score_Local));
+            string Shown(Transform label) => label.GetComponent<dfLabel>().Text;
+            Assert.Equal(((10 + coins).ToString(), coins.ToString(), score.ToString()), (Shown(over.LabelTotalCoins), Shown(over.LabelLocalCoins), Shown(over.LabelLocalScore)));
+            Assert.Equal(new[] { score }, GamesService.SubmittedScores);
+            Do("click GameOver_Controller OnClick_Leaderboard");
+            Assert.Equal(1, GamesService.LeaderboardShown);
 
             Do("click GameOver_Controller OnClick_ShareScore");
             Do("wait 0.2");

@@ -23,10 +23,14 @@ namespace Game.Tests
             Assert.Contains("remaining", label.Text);
 
             Do("click GameManager ResumeGame");
-            Do("wait 1");
-            Assert.Equal((2, 0f), (game.ResumeTimerTicks, Time.timeScale));
-            Assert.True(game.Container_ResumeCounter.activeSelf && !game.Container_PauseMenu.activeSelf);
-            Do("wait 1.5");
+            Do("wait 0.5");
+            Assert.Contains("Container_ResumeCounter/LBL_Counter: \"3\"", Do("screen"));
+            Do("wait 0.5");
+            Assert.Contains("Container_ResumeCounter/LBL_Counter: \"2\"", Do("screen"));
+            Assert.True(Time.timeScale == 0f && !game.Container_PauseMenu.activeSelf);
+            Do("wait 0.6");
+            Assert.Contains("Container_ResumeCounter/LBL_Counter: \"1\"", Do("screen"));
+            Do("wait 0.9");
             Assert.True(!game.IsGamePaused && game.Container_InGame.activeSelf && runner.position.z > z);
 
             Do("pause");
