@@ -58,6 +58,8 @@ public class Buy_Controller : MonoBehaviour {
 	
 	public void OnClikc_FreeCoins()
 	{
+		SoundManager.Instance.Play_ButtonClickSound();
+		PluginManager.Instance.ShowRewardVideo_ForFreeCoins();
 	}
 	
 	public void OnClick_Buy_1()
@@ -80,7 +82,7 @@ public class Buy_Controller : MonoBehaviour {
 			return;
 		}
 		MainObject.gameObject.GetComponent<dfPanel>().IsEnabled=false;
-		PluginManager.Instance.buy_coins_1();
+		PluginManager.Instance.buy_coins_2();
 	}
 	
 	public void OnClick_Buy_3()
@@ -90,7 +92,7 @@ public class Buy_Controller : MonoBehaviour {
 			return;
 		}
 		MainObject.gameObject.GetComponent<dfPanel>().IsEnabled=false;
-		PluginManager.Instance.buy_coins_1();
+		PluginManager.Instance.buy_coins_3();
 	}
 
     /// <summary>

@@ -48,6 +48,8 @@ public class No_Coins_Controller : MonoBehaviour
 
     public void OnClikc_FreeCoins()
     {
+        SoundManager.Instance.Play_ButtonClickSound();
+        PluginManager.Instance.ShowRewardVideo_ForFreeCoins();
     }
 
     

@@ -18,6 +18,8 @@ public class PluginManager : MonoBehaviour
     public string TutorialVideoUrl   = "";
 
     const string Product_Coins_1  = "coins_pack_1";
+    const string Product_Coins_2  = "coins_pack_2";
+    const string Product_Coins_3  = "coins_pack_3";
     const string Product_Ads_Free = "remove_ads";
     const string Date_Format      = "yyyy-MM-dd";
 
@@ -171,8 +173,24 @@ public class PluginManager : MonoBehaviour
 #region Store
     public void buy_coins_1()
     {
-        if (AppStore.Purchase(Product_Coins_1))
-            Buy_Controller.Instance.Purchase_Buy_Coins_1_Successfull();
+        BuyCoins(Product_Coins_1, Buy_Controller.Instance.Purchase_Buy_Coins_1_Successfull);
+    }
+
+    public void buy_coins_2()
+    {
+        BuyCoins(Product_Coins_2, Buy_Controller.Instance.Purchase_Buy_Coins_2_Successfull);
+    }
+
+    public void buy_coins_3()
+    {
+        BuyCoins(Product_Coins_3, Buy_Controller.Instance.Purchase_Buy_Coins_3_Successfull);
+    }
+
+    /// <summary>A paid pack is added by its own answer; anything else closes the dialog with no coins.</summary>
+    void BuyCoins(string product, Action paid)
+    {
+        if (AppStore.Purchase(product))
+            paid();
         else
             Buy_Controller.Instance.Purchase_Buy_Coins_Error();
     }

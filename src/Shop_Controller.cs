@@ -48,6 +48,12 @@ public class Shop_Controller : MonoBehaviour
 		GameManager.Instance.SetCoinCount(GetCoinCount() + coins);
 	}
 
+	public void OnClick_BuyCoins ()
+	{
+		SoundManager.Instance.Play_ButtonClickSound();
+		Buy_Controller.Instance.ShowHide_Buy_Coins(true, false);
+	}
+
 	public void OnClick_BackButton ()
 	{
 		SoundManager.Instance.Play_ButtonClickSound();

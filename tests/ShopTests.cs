@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     public class ShopTests : SceneTest
     {
-        /// <summary>Job 15 behind the lock: the shop opens and goes back to the locked menu, the buy dialog dims it, an unpaid purchase adds nothing and a paid one the pack, the no-coins pop-up shows and hides.</summary>
+        /// <summary>Job 15 behind the lock: the shop opens and goes back to the locked menu, its button opens the buy dialog and dims it, each pack asks for its own product, an unpaid purchase adds nothing and a paid one the pack, the free-coins button's video adds its reward, the no-coins pop-up shows and hides.</summary>
         [Fact]
         public void ShopSellsCoinsAndGoesBack()
         {
@@ -17,16 +17,23 @@ namespace Game.Tests
             Do("click MainUI_Controller OnClick_ShopButton");
             Assert.True(shop.IsShopVisible && panel.gameObject.activeSelf && panel.IsVisible);
 
-            buy.ShowHide_Buy_Coins(true, false);
-            Assert.Equal(0.6f, panel.Opacity);
-            Do("click Buy_Controller OnClick_Buy_1");
+            Do("click Shop_Controller OnClick_BuyCoins");
+            Assert.Equal((0.6f, "Online Store - Purchase Coins"), (panel.Opacity, buy.MainObject.transform.Find("Lbl_Desc").GetComponent<dfLabel>().Text));
+            Do("click Buy_Controller OnClick_Buy_2");
             Assert.False(buy.MainObject.activeSelf);
             Assert.Equal((1f, 0), (panel.Opacity, game.GetTotalCoins()));
-            buy.ShowHide_Buy_Coins(true, false);
+            Do("click Shop_Controller OnClick_BuyCoins");
             AppStore.NextPurchasePaid = true;
-            Do("click Buy_Controller OnClick_Buy_1");
+            Do("click Buy_Controller OnClick_Buy_3");
             Assert.False(buy.MainObject.activeSelf);
-            Assert.Equal(10000, game.GetTotalCoins());
+            Assert.Equal(75000, game.GetTotalCoins());
+            Assert.Equal(new[] { "coins_pack_2", "coins_pack_3" }, AppStore.Requested);
+            Do("click Shop_Controller OnClick_BuyCoins");
+            Do("video on");
+            Do("click Buy_Controller OnClikc_FreeCoins");
+            Do("wait 0.1");
+            Assert.False(buy.MainObject.activeSelf);
+            Assert.Equal(75500, game.GetTotalCoins());
 
             var noCoins = No_Coins_Controller.Instance;
             noCoins.ShowHide_No_Coins(true);
