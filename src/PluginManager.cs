@@ -235,6 +235,12 @@ public class PluginManager : MonoBehaviour
         ShareService.Share("facebook", WithStoreLink("I scored " + score + " running through the city streets! Can you beat it?"));
     }
 
+    /// <summary>The score with the game's screenshot, through the share sheet.</summary>
+    public void shareMyScoreWithImage(int score, string imagePath)
+    {
+        ShareService.Share("share", WithStoreLink("I scored " + score + " running through the city streets! Can you beat it?"), imagePath);
+    }
+
     string ShareGameText()
     {
         return WithStoreLink("Run through the city streets with me!");

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.IO;
 
 /// <summary>
-/// Saves a capture of the screen, SuperSize times its size, for GameOver_Controller's share.
+/// Saves a capture of the screen, SuperSize times its size, and shares it with the run's score
+/// for GameOver_Controller's share.
 /// </summary>
 public class TakeScreenShot : MonoBehaviour
 {
@@ -25,5 +26,6 @@ public class TakeScreenShot : MonoBehaviour
 		string path = Path.Combine(Application.persistentDataPath, FileName);
 		Application.CaptureScreenshot(path, SuperSize);
 		Debug.Log("Screenshot saved: " + path);
+		PluginManager.Instance.shareMyScoreWithImage(GameOver_Controller.Instance.Score_Local, path);
 	}
 }

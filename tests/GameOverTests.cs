@@ -35,7 +35,9 @@ namespace Game.Tests
 
             Do("click GameOver_Controller OnClick_ShareScore");
             Do("wait 0.2");
-            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "ScreenShot.png")));
+            string shot = Path.Combine(Application.persistentDataPath, "ScreenShot.png");
+            Assert.True(File.Exists(shot));
+            Assert.Matches("^share: I scored " + score + " .* \\+ " + shot + "$", Assert.Single(ShareService.Shared));
 
             Do("click GameOver_Controller OnClick_StartRun_Again");
             Do("wait 0.5");

@@ -1,5 +1,5 @@
-// Stand-in for the phone's share sheet and the social network share: records what was shared and
-// logs it.
+// Stand-in for the phone's share sheet and the social network share: records what was shared (with
+// the image that goes with it) and logs it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,13 +7,14 @@ namespace Services
 {
     public static class ShareService
     {
-        /// <summary>One entry a share, "channel: text".</summary>
+        /// <summary>One entry a share, "channel: text", with " + image path" when an image goes with it.</summary>
         public static readonly List<string> Shared = new List<string>();
 
-        public static void Share(string channel, string text)
+        public static void Share(string channel, string text, string imagePath = null)
         {
-            Shared.Add(channel + ": " + text);
-            Debug.Log("ShareService: " + channel + ": " + text);
+            string entry = channel + ": " + text + (imagePath == null ? "" : " + " + imagePath);
+            Shared.Add(entry);
+            Debug.Log("ShareService: " + entry);
         }
 
         internal static void Reset()
