@@ -272,7 +272,11 @@ namespace Example
         {
             var set = Panel("DailyMissionSet", parent).transform;
             for (int i = 1; i <= 5; i++)
-                Many<dfSprite>(Panel("D_Mission_0" + i, set).transform, "Mission_PG", "Mission_OK", "Mission_CD");
+            {
+                var day = Panel("D_Mission_0" + i, set).transform;
+                Add<dfSprite>("Mission_PG", day);
+                Add<dfSprite>("Mission_OK", day).IsVisible = Add<dfSprite>("Mission_CD", day).IsVisible = false;
+            }
             Many<dfLabel>(set, "LBL_DataConnection", "LBL_Next_Mission", "LBL_NxtScoreLevel");
             return set;
         }

@@ -432,6 +432,10 @@ public class Mgr_DailyMissions : MonoBehaviour {
 		Transform D_Mission_04 = dailyMissionSetParent.FindChild ("D_Mission_04");
 		Transform D_Mission_05 = dailyMissionSetParent.FindChild ("D_Mission_05");
 		
+		// The days after the current one are pending.
+		for (int i = MissionIndex + 1; i < 5; i++)
+			setStatusPenidng (dailyMissionSetParent.FindChild ("D_Mission_0" + (i + 1)));
+		
 		if (MissionIndex == 0) {
 			
 			if (DailyMissionSet [MissionIndex].IsMissionComplete == true) {

@@ -27,7 +27,7 @@ namespace Game.Tests
             return MissionUI_Controller.Instance.DailyMissionSetParent;
         }
 
-        /// <summary>The sprites a day shows on the status panel: "OK" done, "CD" playable.</summary>
+        /// <summary>The sprites a day shows on the status panel: "OK" done, "CD" playable, "PG" pending.</summary>
         static string Day(int day)
         {
             var mission = Panel().FindChild("D_Mission_0" + day);
@@ -54,7 +54,7 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
-        /// <summary>Date rules: no network or no date keeps the day off; a finished day stays closed until the next one (across a month end); a missed day starts the chain again.</summary>
+        /// <summary>Date rules: no network or no date keeps the day off; a finished day stays closed until the next one (across a month end); a missed day starts the chain again, the later days pending.</summary>
         [Fact]
         public void DatesDecideWhichDayCounts()
         {
@@ -80,8 +80,9 @@ namespace Game.Tests
             Stars(40);
             Assert.Equal(3, GameManager.Instance.GetTotalKeys());
 
-            Launch(3, 1);
-            Assert.Equal("CD", Day(1));
+            TimeSource.Set(new DateTime(2027, 3, 1, 18, 54, 30));
+            Panel(); // this look restarts the chain; the day states are read again from the next look on
+            Assert.Equal(new[] { "CD", "PG", "PG", "PG", "PG" }, Enumerable.Range(1, 5).Select(Day));
             Stars(1);
             Assert.Equal(1, Mgr_DailyMissions.Instance.DailyMissionCoinsCollection());
             AssertNoExceptions();
