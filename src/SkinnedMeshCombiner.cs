@@ -43,12 +43,9 @@ public class SkinnedMeshCombiner : MonoBehaviour
                 bones.Add(bone);
             }
 
-            if (smr.material.mainTexture != null)
-            {
-                // A mesh without a texture adds no atlas rectangle, so rects no longer line up
-                // with the mesh index.
-                textures.Add(smr.GetComponent<Renderer>().material.mainTexture as Texture2D);
-            }
+            // A mesh without a texture adds a blank one, so each mesh keeps its atlas rectangle.
+            Texture2D texture = smr.GetComponent<Renderer>().material.mainTexture as Texture2D;
+            textures.Add(texture != null ? texture : new Texture2D(1, 1));
 
             CombineInstance ci = new CombineInstance();
             ci.mesh = smr.sharedMesh;

@@ -20,7 +20,7 @@ namespace Game.Tests
             mesh.boneWeights = Enumerable.Range(0, 4).Select(i => new BoneWeight { boneIndex0 = i % bones.Length, weight0 = 1 }).ToArray();
             smr.sharedMesh = mesh;
             smr.bones = bones;
-            smr.sharedMaterial = new Material(Shader.Find("Diffuse")) { mainTexture = new Texture2D(textureSize, textureSize) };
+            smr.sharedMaterial = new Material(Shader.Find("Diffuse")) { mainTexture = textureSize > 0 ? new Texture2D(textureSize, textureSize) : null };
             return go;
         }
 
@@ -60,6 +60,24 @@ namespace Game.Tests
             float[] a = Box(0), b = Box(4);
             Assert.Equal(new[] { 64f, 64f, 32f, 32f }, new[] { a[2] - a[0], a[3] - a[1], b[2] - b[0], b[3] - b[1] });
             Assert.True(a[2] <= b[0] || b[2] <= a[0] || a[3] <= b[1] || b[3] <= a[1]);
+            AssertNoExceptions();
+        }
+
+        /// <summary>A part without a texture keeps its own atlas rectangle, so the parts after it still join.</summary>
+        [Fact]
+        public void UntexturedPartJoins()
+        {
+            root = new GameObject("Character").transform;
+            Transform hips = Bone("Hip");
+            Part("Body", Vector3.zero, 0, hips);
+            Part("Head", new Vector3(0, 2, 0), 32, hips);
+            root.gameObject.AddComponent<SkinnedMeshCombiner>();
+            EngineHost.StartScene();
+            EngineHost.Step();
+
+            var smr = root.GetComponent<SkinnedMeshRenderer>();
+            Assert.NotNull(smr.sharedMaterial);
+            Assert.Equal(8, smr.sharedMesh.uv.Length);
             AssertNoExceptions();
         }
     }
