@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using Services;
 using UnityEngine;
 using Xunit;
@@ -49,6 +52,37 @@ namespace Game.Tests
             Do("click QCD_Controller OnClick_Yes");
             Assert.True(EngineHost.QuitRequested);
             AssertNoExceptions();
+        }
+
+        /// <summary>Yes ends the program before it moves the quit dialog's index; the index is still kept, so the next launch shows the next quit dialog.</summary>
+        [Fact]
+        public void QuitDialogMovesOnAcrossLaunches()
+        {
+            string dataHome = Path.Combine(Path.GetTempPath(), "runner-launch-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Launch(dataHome, "wait 12\nback\nclick QCD_Controller OnClick_Yes\n");
+                string screen = Launch(dataHome, "wait 12\nback\nscreen\n");
+                Assert.Contains("QCD_Controller/UI_QCD_1", screen);
+                Assert.DoesNotContain("UI_QCD_0", screen);
+            }
+            finally
+            {
+                Directory.Delete(dataHome, true);
+            }
+        }
+
+        /// <summary>A launch of the start as a user runs it, with piped commands and its own data folder.</summary>
+        static string Launch(string dataHome, string input)
+        {
+            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+            start.Environment["XDG_DATA_HOME"] = dataHome;
+            using var launch = Process.Start(start);
+            launch.StandardInput.Write(input);
+            launch.StandardInput.Close();
+            string output = launch.StandardOutput.ReadToEnd();
+            launch.WaitForExit();
+            return output;
         }
     }
 }

@@ -6,10 +6,16 @@ using System.Text;
 namespace UnityEngine
 {
     /// <summary>Read from the file on first use; written back at the end of a frame in which
-    /// something changed (EngineHost.Step).</summary>
+    /// something changed (EngineHost.Step), and when the program ends, as Unity writes them when
+    /// the application quits.</summary>
     public static class PlayerPrefs
     {
         internal const string FileName = "PlayerPrefs.txt";
+
+        static PlayerPrefs()
+        {
+            System.AppDomain.CurrentDomain.ProcessExit += (sender, e) => SaveIfChanged();
+        }
 
         private static readonly Dictionary<string, object> s_Values = new Dictionary<string, object>();
         private static bool s_Loaded;
