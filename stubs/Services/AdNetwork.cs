@@ -13,14 +13,8 @@ namespace Services
         public static bool VideoReady;
 
         public static int FullScreenAdsShown { get; private set; }
-        public static int VideosShown { get; private set; }
 
         static readonly HashSet<Banner> bannersShown = new HashSet<Banner>();
-
-        public static bool IsBannerShown(Banner banner)
-        {
-            return bannersShown.Contains(banner);
-        }
 
         public static void ShowBanner(Banner banner)
         {
@@ -52,7 +46,6 @@ namespace Services
                 Debug.Log("AdNetwork: no rewarded video ready");
                 return null;
             }
-            VideosShown++;
             Debug.Log("AdNetwork: rewarded video shown");
             return new VideoRequest(Time.frameCount);
         }
@@ -62,7 +55,6 @@ namespace Services
             VideoReady         = false;
             bannersShown.Clear();
             FullScreenAdsShown = 0;
-            VideosShown        = 0;
         }
     }
 

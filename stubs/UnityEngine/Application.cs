@@ -1,7 +1,5 @@
-// Stand-in for the Unity engine: Application (platform, quit, URLs, data paths, reachability, log event, screenshots), Screen and Caching.
-using System;
+// Stand-in for the Unity engine: Application (platform, quit, URLs, data path, reachability, screenshots), Screen and Caching.
 using System.IO;
-using System.IO.Compression;
 using System.Runtime.InteropServices;
 
 namespace UnityEngine
@@ -23,17 +21,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-        /// <summary>Raised for every Debug message.</summary>
-        public static event LogCallback logMessageReceived;
-
-        internal static void RaiseLog(string condition, string stackTrace, LogType type)
-        {
-            LogCallback handler = logMessageReceived;
-            if (handler != null) handler(condition, stackTrace, type);
-        }
-
         /// <summary>The machine this runs on.</summary>
         public static RuntimePlatform platform
         {
@@ -58,71 +45,31 @@ namespace UnityEngine
             Debug.Log("OpenURL: " + url);
         }
 
-        public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
+        /// <summary>EngineHost.PersistentDataPath; like the engine, the folder exists once asked for.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                Directory.CreateDirectory(EngineHost.PersistentDataPath);
+                return EngineHost.PersistentDataPath;
+            }
+        }
 
         /// <summary>Set by the host or a test through EngineHost.InternetReachability.</summary>
         public static NetworkReachability internetReachability { get { return EngineHost.InternetReachability; } }
 
-        /// <summary>Writes a blank PNG of the screen's size times <paramref name="superSize"/>.</summary>
+        /// <summary>Writes a blank placeholder image (a 1 x 1 black PNG): nothing is drawn here.</summary>
         public static void CaptureScreenshot(string filename, int superSize)
         {
-            int scale = superSize < 1 ? 1 : superSize;
-            File.WriteAllBytes(filename, BlankPng(Screen.width * scale, Screen.height * scale));
+            File.WriteAllBytes(filename, BlankPng);
         }
 
-        private static byte[] BlankPng(int width, int height)
+        private static readonly byte[] BlankPng =
         {
-            MemoryStream png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-            byte[] header = new byte[13];
-            WriteBigEndian(header, 0, (uint)width);
-            WriteBigEndian(header, 4, (uint)height);
-            header[8] = 8; // bit depth
-            header[9] = 2; // RGB
-            WriteChunk(png, "IHDR", header);
-            MemoryStream packed = new MemoryStream();
-            using (ZLibStream z = new ZLibStream(packed, CompressionLevel.Fastest, true))
-            {
-                byte[] row = new byte[1 + width * 3]; // filter byte 0, then black pixels
-                for (int y = 0; y < height; y++) z.Write(row, 0, row.Length);
-            }
-            WriteChunk(png, "IDAT", packed.ToArray());
-            WriteChunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        private static void WriteChunk(Stream s, string type, byte[] data)
-        {
-            byte[] len = new byte[4];
-            WriteBigEndian(len, 0, (uint)data.Length);
-            s.Write(len, 0, 4);
-            byte[] typeAndData = new byte[4 + data.Length];
-            for (int i = 0; i < 4; i++) typeAndData[i] = (byte)type[i];
-            Buffer.BlockCopy(data, 0, typeAndData, 4, data.Length);
-            s.Write(typeAndData, 0, typeAndData.Length);
-            byte[] crc = new byte[4];
-            WriteBigEndian(crc, 0, Crc32(typeAndData));
-            s.Write(crc, 0, 4);
-        }
-
-        private static void WriteBigEndian(byte[] b, int at, uint v)
-        {
-            b[at] = (byte)(v >> 24);
-            b[at + 1] = (byte)(v >> 16);
-            b[at + 2] = (byte)(v >> 8);
-            b[at + 3] = (byte)v;
-        }
-
-        private static uint Crc32(byte[] data)
-        {
-            uint crc = 0xFFFFFFFF;
-            foreach (byte b in data)
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-            }
-            return ~crc;
-        }
+            137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 1, 0, 0, 0, 1, 8, 0, 0, 0, 0,
+            58, 126, 155, 85, 0, 0, 0, 10, 73, 68, 65, 84, 120, 156, 99, 96, 0, 0, 0, 2, 0, 1, 72, 175, 164, 113,
+            0, 0, 0, 0, 73, 69, 78, 68, 174, 66, 96, 130
+        };
     }
 
     /// <summary>A fixed 1280 x 720 screen.</summary>

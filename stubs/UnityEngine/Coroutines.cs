@@ -25,7 +25,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal bool m_Done;
         internal int m_ResumeFrame;
         internal double m_ResumeTime;
@@ -77,10 +76,10 @@ namespace UnityEngine
             return true;
         }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null || !CanStart(owner)) return null;
-            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine, m_MethodName = methodName };
+            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine };
             s_Running.Add(co);
             Advance(co);
             return co;
@@ -155,12 +154,6 @@ namespace UnityEngine
                 if (ReferenceEquals(co.m_Owner, owner)) co.m_Done = true;
         }
 
-        internal static void Stop(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in s_Running)
-                if (ReferenceEquals(co.m_Owner, owner) && co.m_MethodName == methodName) co.m_Done = true;
-        }
-
         // ---- Invoke ----
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time)
@@ -176,10 +169,10 @@ namespace UnityEngine
             });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
             foreach (PendingInvoke p in s_Invokes)
-                if (ReferenceEquals(p.Owner, owner) && (method == null || p.Method == method)) p.Done = true;
+                if (ReferenceEquals(p.Owner, owner)) p.Done = true;
         }
 
         /// <summary>Invokes whose time has come, in the order they were asked for; they run on

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Debug, logging to standard output and to Application.logMessageReceived; UnityException.
+// Stand-in for the Unity engine: Debug, logging to standard output; UnityException.
 using System;
 using System.Text;
 
@@ -49,7 +49,6 @@ namespace UnityEngine
             EngineHost.Logs.Add(line);
             Console.Out.WriteLine(line);
             if (stackTrace.Length > 0) Console.Out.WriteLine(stackTrace);
-            Application.RaiseLog(text, stackTrace, type);
         }
     }
 }

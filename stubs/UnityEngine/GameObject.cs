@@ -136,8 +136,7 @@ namespace UnityEngine
             Messages.Send(this, methodName, value, true, options);
         }
 
-        /// <summary>The first active object in the scene with that name; a name with '/' is a
-        /// path of names down the hierarchy (a leading '/' starts at a root).</summary>
+        /// <summary>The first active object in the scene with that name.</summary>
         public static GameObject Find(string name)
         {
             return Scene.FindGameObject(name);

@@ -1,21 +1,12 @@
-// Stand-in for the Unity engine: the legacy Animation component, AnimationClip, AnimationState, WrapMode and Animator.
+// Stand-in for the Unity engine: the legacy Animation component, AnimationClip, AnimationState and Animator.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode
-    {
-        Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
-    }
-
     /// <summary>A blank clip: a name and a length (settable here so a host can make one).</summary>
     public sealed class AnimationClip : Object
     {
         public float length { get; set; }
-
-        public WrapMode wrapMode { get; set; }
     }
 
     /// <summary>A clip's state in one Animation component.</summary>
@@ -25,7 +16,6 @@ namespace UnityEngine
         {
             this.clip = clip;
             this.name = name;
-            wrapMode = clip.wrapMode;
             speed = 1f;
         }
 
@@ -35,19 +25,13 @@ namespace UnityEngine
 
         public float speed { get; set; }
 
-        /// <summary>Seconds into the clip; for looping clips it keeps growing past the length.</summary>
+        /// <summary>Seconds into the clip.</summary>
         public float time { get; set; }
 
         /// <summary>time / length.</summary>
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
+        public float normalizedTime { get { return length > 0f ? time / length : 0f; } }
 
         public float length { get { return clip.length; } }
-
-        public WrapMode wrapMode { get; set; }
 
         /// <summary>Whether the state is playing.</summary>
         public bool enabled { get; set; }
@@ -57,25 +41,23 @@ namespace UnityEngine
             AnimationState s = new AnimationState(clip, name);
             s.speed = speed;
             s.time = time;
-            s.wrapMode = wrapMode;
             s.enabled = enabled;
             return s;
         }
 
-        // Moves time on by the frame; a clip that plays once stops at its end and keeps that time.
+        // Moves time on by the frame; the clip plays once: it stops at its end and keeps that time.
         internal void Advance(float deltaTime)
         {
             time += deltaTime * speed;
-            if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong) return;
             if (speed >= 0f && time >= length)
             {
                 time = length;
-                if (wrapMode != WrapMode.ClampForever) enabled = false;
+                enabled = false;
             }
             else if (speed < 0f && time <= 0f)
             {
                 time = 0f;
-                if (wrapMode != WrapMode.ClampForever) enabled = false;
+                enabled = false;
             }
         }
     }

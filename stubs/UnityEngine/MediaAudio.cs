@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public int samples { get; private set; }
 
-        public int channels { get; private set; }
-
         public int frequency { get; private set; }
 
         /// <summary>Seconds: samples / frequency.</summary>
@@ -25,7 +23,6 @@ namespace UnityEngine
             AudioClip clip = new AudioClip();
             clip.name = name;
             clip.samples = lengthSamples;
-            clip.channels = channels;
             clip.frequency = frequency;
             return clip;
         }

@@ -38,12 +38,10 @@ namespace UnityEngine
 
     public static class GUI
     {
-        /// <summary>A label drawn by GUI.Label.</summary>
+        /// <summary>A label drawn by GUI.Label: its text.</summary>
         public struct LabelCall
         {
-            public Rect position;
             public string text;
-            public GUIStyle style;
         }
 
         static int s_Frame = -1;
@@ -64,19 +62,17 @@ namespace UnityEngine
                 Labels.Clear();
                 s_Frame = Time.frameCount;
             }
-            Labels.Add(new LabelCall { position = position, text = text, style = style });
+            Labels.Add(new LabelCall { text = text });
         }
     }
 
     public static class Gizmos
     {
-        /// <summary>A gizmo drawing: "Line" (from, to) or "WireSphere" (from = centre, radius), with its colour.</summary>
+        /// <summary>A gizmo drawing: "Line" or "WireSphere" (with its radius), with its colour.</summary>
         public struct Call
         {
             public string kind;
             public Color color;
-            public Vector3 from;
-            public Vector3 to;
             public float radius;
         }
 
@@ -87,12 +83,12 @@ namespace UnityEngine
 
         public static void DrawLine(Vector3 from, Vector3 to)
         {
-            Calls.Add(new Call { kind = "Line", color = color, from = from, to = to });
+            Calls.Add(new Call { kind = "Line", color = color });
         }
 
         public static void DrawWireSphere(Vector3 center, float radius)
         {
-            Calls.Add(new Call { kind = "WireSphere", color = color, from = center, radius = radius });
+            Calls.Add(new Call { kind = "WireSphere", color = color, radius = radius });
         }
     }
 }

@@ -29,13 +29,11 @@ namespace UnityEngine
     {
         // Colours and vectors share one store, as in the engine.
         readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
-        readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = "";
             m_Vectors["_Color"] = Color.white;
         }
@@ -43,15 +41,11 @@ namespace UnityEngine
         /// <summary>A copy of the material with all its property values.</summary>
         public Material(Material source)
         {
-            shader = source.shader;
             name = source.name;
             m_Vectors = new Dictionary<string, Vector4>(source.m_Vectors);
-            m_Floats = new Dictionary<string, float>(source.m_Floats);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
         }
-
-        public Shader shader { get; set; }
 
         public Color color
         {
@@ -81,13 +75,8 @@ namespace UnityEngine
             return m_Vectors.TryGetValue(propertyName, out v) ? v : Vector4.zero;
         }
 
-        public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
-
-        public float GetFloat(string propertyName)
-        {
-            float f;
-            return m_Floats.TryGetValue(propertyName, out f) ? f : 0f;
-        }
+        /// <summary>Nothing reads a float back here, so none is kept.</summary>
+        public void SetFloat(string propertyName, float value) { }
 
         public void SetTexture(string propertyName, Texture value) { m_Textures[propertyName] = value; }
 

@@ -25,58 +25,38 @@ namespace UnityEngine
         public override int height { get { return m_Height; } }
 
         /// <summary>
-        /// Packs the textures into this one, which becomes the atlas (power-of-two sides, no
-        /// larger than maximumAtlasSize; the textures are scaled down by halves when they do not
-        /// fit). Returns each texture's rectangle in 0..1 atlas space, in the given order, with
-        /// padding pixels between neighbours.
+        /// Packs the textures into this one, which becomes the atlas: power-of-two sides, grown
+        /// until they fit. Returns each texture's rectangle in 0..1 atlas space, in the given
+        /// order, with padding pixels between neighbours.
         /// </summary>
-        public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize = 2048)
+        public Rect[] PackTextures(Texture2D[] textures, int padding)
         {
-            if (textures == null) throw new ArgumentNullException("textures");
             int count = textures.Length;
-            Rect[] rects = new Rect[count];
-            if (count == 0) return rects;
-            if (maximumAtlasSize < 1) maximumAtlasSize = 1;
-            padding = Math.Max(0, padding);
-
-            for (float scale = 1f; ; scale *= 0.5f)
+            int[] w = new int[count], h = new int[count];
+            int side = 1;
+            for (int i = 0; i < count; i++)
             {
-                int[] w = new int[count], h = new int[count];
-                int largest = 1;
-                for (int i = 0; i < count; i++)
-                {
-                    w[i] = textures[i] == null ? 0 : Math.Max(textures[i].width > 0 ? 1 : 0, (int)(textures[i].width * scale));
-                    h[i] = textures[i] == null ? 0 : Math.Max(textures[i].height > 0 ? 1 : 0, (int)(textures[i].height * scale));
-                    largest = Math.Max(largest, Math.Max(w[i], h[i]));
-                }
-                int side = 1;
-                while (side < largest) side *= 2;
-                if (side > maximumAtlasSize) continue;
-
-                int atlasW = side, atlasH = side;
-                while (atlasW <= maximumAtlasSize && atlasH <= maximumAtlasSize)
-                {
-                    int[] px, py;
-                    if (ShelfPack(w, h, padding, atlasW, atlasH, out px, out py))
-                    {
-                        m_Width = atlasW;
-                        m_Height = atlasH;
-                        for (int i = 0; i < count; i++)
-                        {
-                            rects[i] = new Rect((float)px[i] / atlasW, (float)py[i] / atlasH, (float)w[i] / atlasW, (float)h[i] / atlasH);
-                        }
-                        return rects;
-                    }
-                    if (atlasW <= atlasH) atlasW *= 2;
-                    else atlasH *= 2;
-                }
-                if (largest <= 1 && scale < 1e-6f)
-                {
-                    // Even single pixels do not fit: give up with everything at the origin.
-                    m_Width = m_Height = maximumAtlasSize;
-                    return rects;
-                }
+                w[i] = textures[i].width;
+                h[i] = textures[i].height;
+                while (side < Math.Max(w[i], h[i])) side *= 2;
             }
+
+            int atlasW = side, atlasH = side;
+            int[] px, py;
+            while (!ShelfPack(w, h, padding, atlasW, atlasH, out px, out py))
+            {
+                if (atlasW <= atlasH) atlasW *= 2;
+                else atlasH *= 2;
+            }
+
+            m_Width = atlasW;
+            m_Height = atlasH;
+            Rect[] rects = new Rect[count];
+            for (int i = 0; i < count; i++)
+            {
+                rects[i] = new Rect((float)px[i] / atlasW, (float)py[i] / atlasH, (float)w[i] / atlasW, (float)h[i] / atlasH);
+            }
+            return rects;
         }
 
         // Rows ("shelves") of textures, tallest first; false when they do not fit.

@@ -14,7 +14,7 @@ namespace UnityEngine
         /// On an inactive object nothing starts (the engine logs an error) and null is returned.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Coroutines.Start(this, routine, null);
+            return Coroutines.Start(this, routine);
         }
 
         /// <summary>Starts the method of that name (any visibility) as a coroutine.</summary>
@@ -37,13 +37,7 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException ?? e);
                 return null;
             }
-            return Coroutines.Start(this, routine, methodName);
-        }
-
-        /// <summary>Stops the coroutines this script started by that name.</summary>
-        public void StopCoroutine(string methodName)
-        {
-            Coroutines.Stop(this, methodName);
+            return Coroutines.Start(this, routine);
         }
 
         public void StopAllCoroutines()
@@ -61,7 +55,7 @@ namespace UnityEngine
         /// <summary>Drops every pending Invoke of this script.</summary>
         public void CancelInvoke()
         {
-            Coroutines.CancelInvokes(this, null);
+            Coroutines.CancelInvokes(this);
         }
 
     }

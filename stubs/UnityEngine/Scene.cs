@@ -231,7 +231,7 @@ namespace UnityEngine
                     Sleep(mb);
                     if (mb.m_Awoken) Messages.Call(mb, "OnDestroy");
                     Coroutines.StopAll(mb);
-                    Coroutines.CancelInvokes(mb, null);
+                    Coroutines.CancelInvokes(mb);
                 }
                 c.m_Destroyed = true;
                 if (c.m_GameObject != null) c.m_GameObject.m_Components.Remove(c);
@@ -270,7 +270,7 @@ namespace UnityEngine
                 if (mb != null)
                 {
                     Coroutines.StopAll(mb);
-                    Coroutines.CancelInvokes(mb, null);
+                    Coroutines.CancelInvokes(mb);
                 }
                 c.m_Destroyed = true;
             }
@@ -310,24 +310,11 @@ namespace UnityEngine
 
         internal static GameObject FindGameObject(string name)
         {
-            bool fromRoot = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split('/');
             foreach (GameObject go in s_Objects)
             {
-                if (!InScene(go) || !go.activeInHierarchy) continue;
-                if (MatchesPath(go.m_Transform, parts, fromRoot)) return go;
+                if (InScene(go) && go.activeInHierarchy && go.name == name) return go;
             }
             return null;
-        }
-
-        private static bool MatchesPath(Transform t, string[] parts, bool fromRoot)
-        {
-            for (int i = parts.Length - 1; i >= 0; i--)
-            {
-                if (t == null || t.name != parts[i]) return false;
-                t = t.m_Parent;
-            }
-            return !fromRoot || t == null;
         }
     }
 }
