@@ -65,12 +65,12 @@ namespace UnityEngine
         {
             if (owner.m_Destroyed)
             {
-                Debug.LogError("Coroutine couldn't be started because the script was destroyed.");
+                Debug.LogError("StartCoroutine: " + owner.GetType().Name + " is destroyed; nothing started.");
                 return false;
             }
             if (!owner.m_GameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine: " + owner.name + " is not active; nothing started.");
                 return false;
             }
             return true;
@@ -160,7 +160,7 @@ namespace UnityEngine
         {
             if (Messages.Find(owner.GetType(), method, 0) == null)
             {
-                Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + method + " couldn't be called.");
+                Debug.LogError("Invoke: " + owner.GetType().Name + " has no method called " + method + ".");
                 return;
             }
             s_Invokes.Add(new PendingInvoke

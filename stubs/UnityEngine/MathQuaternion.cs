@@ -99,7 +99,7 @@ namespace UnityEngine
             Vector3 f = forward.normalized;
             if (f.sqrMagnitude == 0f)
             {
-                Debug.Log("Look rotation viewing vector is zero");
+                Debug.Log("LookRotation: the forward direction is zero; identity used.");
                 return identity;
             }
             Vector3 r = Vector3.Cross(upwards, f);

@@ -102,7 +102,7 @@ namespace UnityEngine
             AnimationState state = this[animation];
             if (state == null)
             {
-                Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!\nPlease attach an animation clip with the name '" + animation + "' or call this function only for existing animations.");
+                Debug.LogWarning("Animation.Play: " + name + " has no clip called " + animation + ".");
                 return false;
             }
             foreach (AnimationState s in m_States.Values)

@@ -71,7 +71,7 @@ namespace UnityEngine
         {
             if (!isActiveAndEnabled)
             {
-                Debug.LogWarning("Can not play a disabled audio source");
+                Debug.LogWarning("AudioSource: " + name + " is disabled and plays nothing.");
                 return;
             }
             if (clip == null) return;
@@ -85,7 +85,7 @@ namespace UnityEngine
             if (clip == null) return;
             if (!isActiveAndEnabled)
             {
-                Debug.LogWarning("Can not play a disabled audio source");
+                Debug.LogWarning("AudioSource: " + name + " is disabled and plays nothing.");
                 return;
             }
             Played.Add(clip);

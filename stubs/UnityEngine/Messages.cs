@@ -98,13 +98,12 @@ namespace UnityEngine
                     else if (one != null)
                     {
                         received = true;
-                        Debug.LogError("Failed to call function " + name + " of class " + mb.GetType().Name
-                            + ": the argument does not match its parameter.");
+                        Debug.LogError("SendMessage: " + mb.GetType().Name + "." + name + " does not take that argument.");
                     }
                 }
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver!");
+                Debug.LogError("SendMessage: nothing on " + go.name + " has " + name + ".");
         }
 
         private static bool Accepts(MethodInfo m, object value)

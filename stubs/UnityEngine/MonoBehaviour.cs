@@ -23,7 +23,7 @@ namespace UnityEngine
             MethodInfo m = Messages.Find(GetType(), methodName, 0);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                Debug.LogError("StartCoroutine: " + GetType().Name + " has no routine called " + methodName + ".");
                 return null;
             }
             if (!Coroutines.CanStart(this)) return null;
