@@ -24,18 +24,8 @@ public class Player_Controller : MonoBehaviour {
 	/// and 5, left to right.
 	/// </summary>
 	public float LaneWidth = 2.5f;
-	/// <summary>
-	/// Sideways speed of a lane change; one lane takes LaneWidth / LaneChangeSpeed seconds, about
-	/// 0.2 s with the defaults. A hit during that time is a stumble.
-	/// </summary>
-	public float LaneChangeSpeed = 12f;
-	public float JumpHeight = 2.2f;
+	public const float JumpHeight = 2.2f;
 	public float StartSpeed = 20f;
-	public float TopSpeed = 32f;
-	/// <summary>
-	/// Units per second added to MoveSpeed each second, so 20 to 32 takes two minutes.
-	/// </summary>
-	public float SpeedRise = 0.1f;
 
 	public LanePosition CurrentLane = LanePosition.Lane_Middle;
 	public float MoveSpeed;
@@ -46,6 +36,12 @@ public class Player_Controller : MonoBehaviour {
 	public bool isBarSlide;
 
 	private const float Gravity = 50f;
+	// Sideways speed of a lane change; one lane takes LaneWidth / LaneChangeSpeed seconds, about
+	// 0.2 s. A hit during that time is a stumble.
+	private const float LaneChangeSpeed = 12f;
+	private const float TopSpeed = 32f;
+	// Units per second added to MoveSpeed each second, so 20 to 32 takes two minutes.
+	private const float SpeedRise = 0.1f;
 	// Seconds the chaser stays close after a stumble; a second stumble within them is a crash.
 	private const float StumbleWindow = 3f;
 	// Seconds from a crash to the second-chance popup.

@@ -78,7 +78,7 @@ namespace Game.Tests
                 EngineHost.Step();
                 top = Mathf.Max(top, runner.transform.position.y);
             }
-            Assert.InRange(top, 2.5f, 1f + runner.JumpHeight);
+            Assert.InRange(top, 2.5f, 1f + Player_Controller.JumpHeight);
             Do("swipe up");
             Do("wait 0.2");
             Assert.True(runner.transform.position.y > 2f);
