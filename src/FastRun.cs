@@ -15,7 +15,7 @@ public class FastRun : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Never started here, so the panel is only hidden directly.
+	/// Hides the fast-run button six seconds into a run; Player_Controller starts it by name.
 	/// </summary>
 	IEnumerator DisableFastButton(){
 		yield return new WaitForSeconds(6);

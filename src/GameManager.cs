@@ -241,8 +241,8 @@ public class GameManager : MyLoader
 		Player_Controller.Instance.FastRunActive = true;
 		Player_Controller.Instance.ClearObstaclesInFront (500);
         ObstacleManager.Instance.Reset_SO();
-        // The fast run speeds up the whole game clock. Only the resume paths, GoHome and
-        // StartOverReset set timeScale back to 1.
+        // The fast run speeds up the whole game clock. Player_Controller sets timeScale back to 1
+        // once the cleared stretch is run; so do the resume paths, GoHome and StartOverReset.
         Time.timeScale = 5f;
     }
         
