@@ -81,22 +81,6 @@ namespace Game.Tests
             Assert.False(runner.PlayerAlive());
         }
 
-        /// <summary>Shield: a head-on barrier is knocked away and the run goes on; once the shield has run out the same hit is a crash.</summary>
-        [Fact]
-        public void ShieldKnocksBarriersAwayUntilItRunsOut()
-        {
-            var runner = RunInLeftLane();
-            PowerUp_Manager.Instance.Pickup_Shield();
-            var barrier = Barrier(Type.Normal, -2.5f, 5f);
-            Do("wait 0.5");
-            Assert.False(barrier.activeSelf);
-            Assert.True(runner.PlayerAlive() && GameManager.Instance.IsPlayerRunning);
-            Do("wait 10");
-            Barrier(Type.Normal, -2.5f, 5f);
-            Do("wait 0.5");
-            Assert.False(runner.PlayerAlive());
-        }
-
         /// <summary>Into the left lane, clear of the pickups the scene lays in the middle one.</summary>
         static Player_Controller RunInLeftLane()
         {

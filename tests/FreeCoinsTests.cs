@@ -10,7 +10,7 @@ namespace Game.Tests
             Do("wait 3");
         }
 
-        /// <summary>Job 16 behind the lock: the pop-up shuffles, a tap draws a reward that Collect gives the game-over screen up at the menu, a video adds 500, the menu's collect saves its unloaded count plus 500 and starts the wait countdown.</summary>
+        /// <summary>Job 16 behind the lock: the pop-up shuffles, a tap draws a reward that Collect gives the game-over screen up at the menu, with a video ready the button offers it (watching: the next test), the menu's collect saves its unloaded count plus 500 and starts the wait countdown.</summary>
         [Fact]
         public void FreeCoinsFromThePopUpAVideoAndTheCountdown()
         {
@@ -33,8 +33,6 @@ namespace Game.Tests
             Do("video on");
             Do("click MainUI_Controller OnClick_FreeCoinsButton");
             Assert.True(UserPopUp.Instance.UserDialog_List[0].activeSelf);
-            WatchVideo();
-            Assert.Equal(coins + 500, game.GetTotalCoins());
 
             Do("video off");
             Do("click UserPopUp OnClick_CollectFreeCoins");

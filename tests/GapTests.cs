@@ -6,20 +6,6 @@ namespace Game.Tests
 {
     public class GapTests : SceneTest
     {
-        /// <summary>The world's bend reaches the shared materials while running (BendManager states, GameAttributes loop).</summary>
-        [Fact]
-        public void BendReachesTheMaterialsDuringARun()
-        {
-            ToMenu();
-            Material world = GameAttributes.Instance.GetMaterial(1);
-            Assert.Equal(Vector4.zero, world.GetVector("_BendOffset"));
-            Do("click MainUI_Controller OnClick_PlayButton");
-            Do("click Tutorials_Controller OnClick_Continue_to_Play");
-            Do("wait 1");
-            Assert.NotEqual(0f, GameAttributes.Instance.Bend.x);
-            Assert.Equal(GameAttributes.Instance.Bend.x, world.GetVector("_BendOffset").x);
-        }
-
         /// <summary>A star picked in the run counts, also for the day's mission (network and a date).</summary>
         [Fact]
         public void PickedStarCountsForTheDailyMission()

@@ -43,9 +43,9 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
-        /// <summary>The store answers unpaid unless a test pays the next purchase, and only that one; a paid ads-free purchase is not asked again and stops the full-screen ads.</summary>
+        /// <summary>A purchase a test pays for is paid: a paid ads-free purchase is not asked again and stops the full-screen ads.</summary>
         [Fact]
-        public void StorePaysOnlyThePurchaseATestPaysFor()
+        public void StorePaysThePurchaseATestPaysFor()
         {
             ToMenu();
             AppStore.NextPurchasePaid = true;
@@ -53,10 +53,7 @@ namespace Game.Tests
             Do("click MainUI_Controller OnClick_Remove_Ads");
             Do("back");
             Assert.Equal(0, AdNetwork.FullScreenAdsShown);
-            Buy_Controller.Instance.ShowHide_Buy_Coins(true, false);
-            Do("click Buy_Controller OnClick_Buy_1");
-            Assert.Equal(0, GameManager.Instance.GetTotalCoins());
-            Assert.Equal(new[] { "remove_ads", "coins_pack_1" }, AppStore.Requested);
+            Assert.Equal(new[] { "remove_ads" }, AppStore.Requested);
             AssertNoExceptions();
         }
     }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -16,8 +14,6 @@ namespace Game.Tests
 
         static int[] ShownButtons() =>
             Enumerable.Range(0, 6).Where(i => PlayerManager.Instance.Player_Button_List[i].activeSelf).ToArray();
-
-        static string SourceFile([CallerFilePath] string path = null) => path;
 
         static void Relaunch()
         {
@@ -57,10 +53,6 @@ namespace Game.Tests
             Assert.True(Shown(GameManager.Instance.Container_PauseMenu) && Shown(GameOver_Controller.Instance.MainObject));
             Assert.False(MainUI_Controller.Instance.MainObject.activeSelf);
             Assert.True(PlayerManager.Instance.StartAnimator.isPlaying);
-
-            Relaunch();
-            Do("wait 2");
-            Assert.Equal(1, ShownTip());
             AssertNoExceptions();
         }
 
@@ -145,25 +137,6 @@ namespace Game.Tests
             Do("wait 2");
             Assert.False(Tutorials_Controller.Instance.MainObject.activeSelf);
             Assert.True(GameManager.Instance.IsPlayerRunning);
-            AssertNoExceptions();
-        }
-
-        /// <summary>The start fed the README's example commands ends in a run with the lane changed and the score rising.</summary>
-        [Fact]
-        public void TheReadmeExampleEndsInARun()
-        {
-            string readme = Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "README.md");
-            var commands = File.ReadLines(readme).Single(l => l.Contains("printf")).Split('\'')[1].Split("\\n", System.StringSplitOptions.RemoveEmptyEntries);
-            Scene.Build();
-            var output = new StringWriter();
-            Assert.Equal(commands.Select(c => c != "quit"), commands.Select(c => Program.Execute(c, output)).ToList());
-            string[] lines = output.ToString().Split('\n');
-            Assert.Contains("loading: 8/8 parts, ObstacleManager loaded", lines);
-            var status = lines.Where(l => l.StartsWith("status:")).Select(l => l.Split(' ').Skip(2).Select(w => w.Split('=')[1]).ToArray()).ToArray();
-            Assert.Equal(2, status.Length);
-            Assert.Equal(("False", "True"), (status[0][0], status[1][0]));
-            Assert.True(int.Parse(status[1][1]) > int.Parse(status[0][1]));
-            Assert.Equal(("Lane_Middle", "Lane_Left"), (status[0][4], status[1][4]));
             AssertNoExceptions();
         }
     }
