@@ -25,7 +25,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal bool m_Done;
         internal int m_ResumeFrame;
         internal double m_ResumeTime;
@@ -66,21 +65,21 @@ namespace UnityEngine
         {
             if (owner.m_Destroyed)
             {
-                Debug.LogError("Coroutine couldn't be started because the script was destroyed.");
+                Debug.LogError("StartCoroutine: " + owner.GetType().Name + " is destroyed; nothing started.");
                 return false;
             }
             if (!owner.m_GameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine: " + owner.name + " is not active; nothing started.");
                 return false;
             }
             return true;
         }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null || !CanStart(owner)) return null;
-            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine, m_MethodName = methodName };
+            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine };
             s_Running.Add(co);
             Advance(co);
             return co;
@@ -155,19 +154,13 @@ namespace UnityEngine
                 if (ReferenceEquals(co.m_Owner, owner)) co.m_Done = true;
         }
 
-        internal static void Stop(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in s_Running)
-                if (ReferenceEquals(co.m_Owner, owner) && co.m_MethodName == methodName) co.m_Done = true;
-        }
-
         // ---- Invoke ----
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
             if (Messages.Find(owner.GetType(), method, 0) == null)
             {
-                Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + method + " couldn't be called.");
+                Debug.LogError("Invoke: " + owner.GetType().Name + " has no method called " + method + ".");
                 return;
             }
             s_Invokes.Add(new PendingInvoke
@@ -176,10 +169,10 @@ namespace UnityEngine
             });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
             foreach (PendingInvoke p in s_Invokes)
-                if (ReferenceEquals(p.Owner, owner) && (method == null || p.Method == method)) p.Done = true;
+                if (ReferenceEquals(p.Owner, owner)) p.Done = true;
         }
 
         /// <summary>Invokes whose time has come, in the order they were asked for; they run on

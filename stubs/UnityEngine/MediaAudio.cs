@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public int samples { get; private set; }
 
-        public int channels { get; private set; }
-
         public int frequency { get; private set; }
 
         /// <summary>Seconds: samples / frequency.</summary>
@@ -25,7 +23,6 @@ namespace UnityEngine
             AudioClip clip = new AudioClip();
             clip.name = name;
             clip.samples = lengthSamples;
-            clip.channels = channels;
             clip.frequency = frequency;
             return clip;
         }
@@ -74,7 +71,7 @@ namespace UnityEngine
         {
             if (!isActiveAndEnabled)
             {
-                Debug.LogWarning("Can not play a disabled audio source");
+                Debug.LogWarning("AudioSource: " + name + " is disabled and plays nothing.");
                 return;
             }
             if (clip == null) return;
@@ -88,7 +85,7 @@ namespace UnityEngine
             if (clip == null) return;
             if (!isActiveAndEnabled)
             {
-                Debug.LogWarning("Can not play a disabled audio source");
+                Debug.LogWarning("AudioSource: " + name + " is disabled and plays nothing.");
                 return;
             }
             Played.Add(clip);
