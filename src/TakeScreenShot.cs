@@ -22,7 +22,6 @@ public class TakeScreenShot : MonoBehaviour
 	/// </summary>
 	public void TakeHiResShot ()
 	{
-		Directory.CreateDirectory(Application.persistentDataPath);
 		string path = Path.Combine(Application.persistentDataPath, FileName);
 		Application.CaptureScreenshot(path, SuperSize);
 		Debug.Log("Screenshot saved: " + path);
