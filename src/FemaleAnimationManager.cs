@@ -42,11 +42,10 @@ public class FemaleAnimationManager : MonoBehaviour {
 	
 	public void Run(){
 
-		// Scales the run clip with the runner's speed relative to the start speed. It is capped
-		// once it reaches MaxRunSpeed, and with a MaxRunSpeed of 0 it stays capped at 0.
-		if(speed_Run < MaxRunSpeed){
-			speed_Run = (PLC.MoveSpeed / StartUp_RunSpeed) * RunStraight.speedAnimation;
-		}else{
+		// Scales the run clip with the runner's speed relative to the start speed, capped at
+		// MaxRunSpeed; with a MaxRunSpeed of 0 it stays at 0.
+		speed_Run = (PLC.MoveSpeed / StartUp_RunSpeed) * RunStraight.speedAnimation;
+		if(speed_Run > MaxRunSpeed){
 			speed_Run = MaxRunSpeed;
 		}
 		GetComponent<Animation>()[RunStraight.animation.name].speed = speed_Run;

@@ -146,6 +146,8 @@ public class MMCamera_Controller : MonoBehaviour
 			DestinationRot = Player_6_Rot;
 		}
 		
+		// A move still running stops, so only one transition writes the camera.
+		StopAllCoroutines();
 		StartCoroutine("CameraTransition");
 	}
 	
@@ -158,7 +160,7 @@ public class MMCamera_Controller : MonoBehaviour
 			// At timeScale 1 and 60 fps each frame adds about 0.0303, reaching 1 after roughly 33
 			// frames, about 0.55 s. Overshoot past 1 ends exactly on the destination because
 			// Vector3.Lerp clamps t.
-			TimeValue += Time.deltaTime * (Time.timeScale/TransitionDuration);
+			TimeValue += Time.deltaTime / TransitionDuration;
 			transform.position = Vector3.Lerp(SourcePoint, DestinationPoint, TimeValue);
 			// Each Euler component is lerped on its own, so the turn follows the numeric angles
 			// rather than the shortest rotation.

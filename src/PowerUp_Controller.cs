@@ -354,6 +354,10 @@ public class PowerUp_Controller : MonoBehaviour
 					PowerUp.SetActive(false);
 					PowerUp = null;
 					
+					if(StaticLeaf)
+					{
+						StaticLeaf.GetComponent<Renderer>().enabled = false;
+					}
 					if(QuadLeafs!=null)
 					{
 						for(int i=0; i<QuadLeafs.Length; i++)
@@ -415,6 +419,7 @@ public class PowerUp_Controller : MonoBehaviour
 	void OnEnable()
 	{
 		GetAllLeafQuads();
+		StaticLeaf.gameObject.SetActive(true);
 	
 		if(PowerUp)
 		{

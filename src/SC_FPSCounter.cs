@@ -15,6 +15,8 @@ public class SC_FPSCounter : MonoBehaviour {
 	}
 
 	void Update() {
+		// A paused frame (time scale 0) has no rate and is left out.
+		if(Time.deltaTime == 0) return;
 		timeleft -= Time.deltaTime;
 		// Time.timeScale / Time.deltaTime is one frame's rate scaled by time scale; the interval
 		// average is accum / frames. Example: 30 frames at 60 fps sum to 1800, and 1800 / 30 gives
