@@ -32,8 +32,8 @@ public class DynamicLocomotive_Controller : MonoBehaviour {
 	void OnEnable(){
 		PIC = Player_Controller.Instance;
 		// Adds a kinematic Rigidbody so trigger events fire without physics moving the object;
-		// every enable adds another one.
-		gameObject.AddComponent<Rigidbody>().isKinematic = true;
+		// the first enable adds it and later enables keep it.
+		if(!GetComponent<Rigidbody>()) gameObject.AddComponent<Rigidbody>().isKinematic = true;
 		if (Player_Controller.Instance.MoveSpeed > 26) {
 			MaxLocoMoveSpeed = 25;
 		}
@@ -50,6 +50,7 @@ public class DynamicLocomotive_Controller : MonoBehaviour {
 		StopAllCoroutines();
 		LocomotiveActivated = false;
 		DynamicLocoObject = null;
+		LocoObjectCreated = false;
 	}
 
 	/// <summary>
@@ -110,8 +111,6 @@ public class DynamicLocomotive_Controller : MonoBehaviour {
 		if(GameManager.Instance.StopDynamicLocomotion){
 			return;
 		}
-		// LocoObjectCreated is never cleared, so a reused controller never takes up a new vehicle
-		// after the first.
 		if(!LocoObjectCreated && DynamicLocoObject == null){
 			GameObject p = PrefabNode.GetPrefabObject();
 			if (p != null) {

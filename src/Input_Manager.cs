@@ -41,9 +41,9 @@ public class Input_Manager : MonoBehaviour
     {
         foreach (Touch touch in Input.touches)
         {
-            // Both phases of a second tap can report tapCount 2, so OnDoubleTap can be broadcast
-            // more than once for a single double tap.
-            if (touch.tapCount == 2)
+            // Every frame of a second tap reports tapCount 2; OnDoubleTap is broadcast once, when
+            // it begins.
+            if (touch.tapCount == 2 && touch.phase == TouchPhase.Began)
             {
                 BroadCastCall("OnDoubleTap");
             }

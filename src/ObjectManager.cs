@@ -16,7 +16,7 @@ public class ObjectManager : MyLoader {
     private List<GameObject> Barricade_Small_List = new List<GameObject>();
 
     public GameObject Barricade_Phonebooth;
-    private int Num_Barricade_Phonebooth;
+    private int Num_Barricade_Phonebooth = 16;
     private List<GameObject> Barricade_Phonebooth_List = new List<GameObject>();
 
     public GameObject Barricade_Under_Construction;
@@ -122,7 +122,7 @@ public class ObjectManager : MyLoader {
     // Atmosphere Object
 
     public GameObject Bench;
-    private int Num_Bench;
+    private int Num_Bench = 4;
     private List<GameObject> Bench_List = new List<GameObject>();
 
     public GameObject Stunt_Bar;
@@ -130,7 +130,7 @@ public class ObjectManager : MyLoader {
     private List<GameObject> Stunt_Bar_List = new List<GameObject>();
 
     public GameObject Steel_Bar_Short; // Ramp_Line_Short
-    private int Num_Steel_Bar_Short;
+    private int Num_Steel_Bar_Short = 10;
     private List<GameObject> Steel_Bar_Short_List = new List<GameObject>();
 
     public GameObject Steel_Bar_Long;
@@ -138,7 +138,7 @@ public class ObjectManager : MyLoader {
     private List<GameObject> Steel_Bar_Long_List = new List<GameObject>();
 
     public GameObject Ramp_Short; // Short_Curved_Ramp
-    private int Num_Ramp_Short;
+    private int Num_Ramp_Short = 8;
     private List<GameObject> Ramp_Short_List = new List<GameObject>();
 
     public GameObject Ramp_Long; // Long_Curved_Ramp
@@ -249,8 +249,7 @@ public class ObjectManager : MyLoader {
         Vector3 InitPos = new Vector3(-100, 0, -100);
         GameObject tempObj;
 
-        // With a count of zero, as for the counts here that are never assigned, no copies are made
-        // and the pool stays empty.
+        // With a count of zero no copies are made and the pool stays empty.
         for (int i = 0; i < max_count; i++)
         {
             tempObj = (GameObject)Instantiate(prefab, InitPos, Quaternion.identity);

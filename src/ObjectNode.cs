@@ -60,6 +60,7 @@ public class ObjectNode : MonoBehaviour {
 	private GameObject PrefabObject;
 	private bool ObjectDestroyed = false;
 	private bool ObjectCreated = false;
+	private bool NodeStarted = false;
 	private GameObject EditorObject;
 
 	void Awake(){
@@ -96,6 +97,7 @@ public class ObjectNode : MonoBehaviour {
 			Dync_Parent = transform.parent.GetComponent<DynamicLocomotive_Controller>();
 		}
 		StartCoroutine(UpdateInLoop());
+		NodeStarted = true;
 	}
 
 	public GameObject GetPrefabObject(){
@@ -110,6 +112,9 @@ public class ObjectNode : MonoBehaviour {
 	void OnEnable(){
 		ObjectDestroyed = false;
 		ObjectCreated = false;
+		// Start runs once, so a node enabled again for reuse runs it again to take up its parent
+		// link and its loop.
+		if(NodeStarted){ Start(); }
 	}
 
 	/// <summary>

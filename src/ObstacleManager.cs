@@ -63,8 +63,10 @@ public class ObstacleManager : MyLoader
     /// </summary>
     void OnEnable()
     {
-        ObstacleCollection = new List<GameObject>();
-        PrefabsQueueList = new List<GameObject>();
+        // The lists are made once, so an enable after a disable lets Reset_SO destroy what the
+        // previous ones hold.
+        if(ObstacleCollection == null) ObstacleCollection = new List<GameObject>();
+        if(PrefabsQueueList == null) PrefabsQueueList = new List<GameObject>();
         Reset_SO();
         IsLoaded = true;
 
@@ -145,10 +147,10 @@ public class ObstacleManager : MyLoader
             }
 
             // Hard Tracks
-            for (int i = Medium_ObstacleCount; i < ObstaclePrefabs.Length-1; i++)
+            for (int i = Medium_ObstacleCount; i < ObstaclePrefabs.Length; i++)
             {
                 Object _gameObject = ObstaclePrefabs[i];
-                int randomIndex  = Random.Range(Medium_ObstacleCount, ObstaclePrefabs.Length-1);
+                int randomIndex  = Random.Range(Medium_ObstacleCount, ObstaclePrefabs.Length);
 
                 // Swap elements
                 ObstaclePrefabs[i] = ObstaclePrefabs[randomIndex];
@@ -180,10 +182,10 @@ public class ObstacleManager : MyLoader
             }
 
             // Hard Tracks
-            for (int i = Medium_ObstacleCount; i < ObstacleCollection.Count-1; i++)
+            for (int i = Medium_ObstacleCount; i < ObstacleCollection.Count; i++)
             {
                 GameObject _gameObject = ObstacleCollection[i];
-                int randomIndex  = Random.Range(Medium_ObstacleCount, ObstacleCollection.Count-1);
+                int randomIndex  = Random.Range(Medium_ObstacleCount, ObstacleCollection.Count);
 
                 // Swap elements
                 ObstacleCollection[i] = ObstacleCollection[randomIndex];

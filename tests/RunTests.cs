@@ -6,6 +6,30 @@ namespace Game.Tests
 {
     public class RunTests : SceneTest
     {
+        class DoubleTapCounter : MonoBehaviour
+        {
+            public int Taps;
+            void OnDoubleTap() { Taps++; }
+        }
+
+        /// <summary>A second tap held down for some frames is broadcast as one double tap.</summary>
+        [Fact]
+        public void AHeldDoubleTapIsBroadcastOnce()
+        {
+            Make<Input_Manager>();
+            var counter = Make<DoubleTapCounter>();
+            EngineHost.StartScene();
+            var at = new Vector2(100f, 100f);
+            EngineHost.Touch(0, TouchPhase.Began, at, 2);
+            EngineHost.Step();
+            for (int i = 0; i < 3; i++)
+            {
+                EngineHost.Touch(0, TouchPhase.Moved, at, 2);
+                EngineHost.Step();
+            }
+            Assert.Equal(1, counter.Taps);
+        }
+
         /// <summary>Job 5: the runner speeds up, steers, jumps and rolls, counts, and the world is laid ahead and put away behind.</summary>
         [Fact]
         public void RunGoesOnThroughALaidWorld()
@@ -82,6 +106,61 @@ namespace Game.Tests
             Do("swipe up");
             Do("wait 0.2");
             Assert.True(runner.transform.position.y > 2f);
+        }
+
+        /// <summary>An obstacle set put away and laid again, as the pooled mode reuses it: its nodes take their pieces again and its vehicle is fetched and drives.</summary>
+        [Fact]
+        public void AReusedObstacleSetLaysItsPiecesAgain()
+        {
+            StartRun();
+            var set = (GameObject)Object.Instantiate(Resources.Load("InGame/Prefabs/Pf_Obstacles/Pf_Obstacle_09"));
+            var loco = set.GetComponentsInChildren<DynamicLocomotive_Controller>(true)[0];
+            for (int use = 0; use < 2; use++)
+            {
+                set.SetActive(false);
+                set.transform.position = new Vector3(0f, 0f, Player_Controller.Instance.transform.position.z + 40f);
+                set.SetActive(true);
+                Do("wait 1.5");
+                Transform vehicle = loco.PrefabNode.GetPrefabObject().transform;
+                Assert.True(vehicle.gameObject.activeInHierarchy && loco.LocomotiveActivated);
+                float z = vehicle.position.z;
+                Do("wait 0.5");
+                Assert.True(vehicle.position.z < z - 3f);
+            }
+            AssertNoExceptions();
+        }
+
+        /// <summary>ObstacleManager enabled again puts away what it laid before: the menu keeps one demo set.</summary>
+        [Fact]
+        public void ObstacleManagerEnabledAgainKeepsOneQueue()
+        {
+            ToMenu();
+            ObstacleManager.Instance.enabled = false;
+            ObstacleManager.Instance.enabled = true;
+            Do("wait 0.1");
+            Assert.Single(Object.FindObjectsOfType(typeof(ObstaclePrefab_Controller)));
+        }
+
+        /// <summary>Phonebooths, benches, short steel bars and short ramps get pools of their own.</summary>
+        [Fact]
+        public void EveryAssignedKindGetsAPool()
+        {
+            var objects = Make<ObjectManager>();
+            var kinds = new[] { ObjectNode.Type.Barricade_Phonebooth, ObjectNode.Type.Bench, ObjectNode.Type.Steel_Bar_Short, ObjectNode.Type.Ramp_Short };
+            foreach (var kind in kinds)
+            {
+                var prefab = new GameObject(kind.ToString());
+                EngineHost.MakeAsset(prefab);
+                typeof(ObjectManager).GetField(kind.ToString()).SetValue(objects, prefab);
+            }
+            EngineHost.StartScene();
+            EngineHost.Run(0.1f);
+            var node = Make<ObjectNode>(active: false);
+            foreach (var kind in kinds)
+            {
+                node.ObjType = kind;
+                Assert.Equal(kind + "(Clone)", objects.GetFreePrefab(node).name);
+            }
         }
     }
 }

@@ -117,10 +117,11 @@ namespace UnityEngine
             Resources.Register(path, asset);
         }
 
-        /// <summary>Queues a touch that Input.touches reports during the next frame.</summary>
-        public static void Touch(int fingerId, TouchPhase phase, Vector2 position)
+        /// <summary>Queues a touch that Input.touches reports during the next frame; a second
+        /// quick tap has a tapCount of 2.</summary>
+        public static void Touch(int fingerId, TouchPhase phase, Vector2 position, int tapCount = 1)
         {
-            Input.QueueTouch(fingerId, phase, position);
+            Input.QueueTouch(fingerId, phase, position, tapCount);
         }
 
         /// <summary>A swipe of finger 0 over two frames (both run here): Began at the screen's

@@ -82,11 +82,17 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        /// <summary>At run time a script on an active object gets Awake and OnEnable at once.</summary>
+        /// <summary>At run time a script on an active object gets Awake and OnEnable at once. An
+        /// object holds one Rigidbody: a second is not added, and null is returned.</summary>
         public Component AddComponent(Type componentType)
         {
             if (componentType == typeof(Transform))
                 throw new InvalidOperationException("A GameObject has one Transform.");
+            if (componentType == typeof(Rigidbody) && GetComponent<Rigidbody>() != null)
+            {
+                Debug.LogError("AddComponent: " + name + " already has a Rigidbody; no second one is added.");
+                return null;
+            }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             AttachComponent(c);
             Scene.ComponentAdded(c);

@@ -39,9 +39,9 @@ namespace UnityEngine
             s_KeysUp.Clear();
         }
 
-        internal static void QueueTouch(int fingerId, TouchPhase phase, Vector2 position)
+        internal static void QueueTouch(int fingerId, TouchPhase phase, Vector2 position, int tapCount)
         {
-            s_QueuedTouches.Add(new Touch { fingerId = fingerId, phase = phase, position = position, tapCount = 1 });
+            s_QueuedTouches.Add(new Touch { fingerId = fingerId, phase = phase, position = position, tapCount = tapCount });
         }
 
         internal static void QueueKeyUp(KeyCode key)
