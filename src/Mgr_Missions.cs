@@ -728,12 +728,12 @@ public class Mgr_Missions : MyLoader
 					PlayerPrefs.SetInt(MissionSet[MissionSet_Current].MCString_A, 1);
 					MissionSet[MissionSet_Current].MissionCompleted_A = true;
 					// This call may advance MissionSet_Current. The B and C checks below then read
-					// the new set in the same frame.
+					// the new set in the same frame, unless it was the last one.
 					CheckForMissionState();
 				}
 			}
 
-			if (MissionSet[MissionSet_Current].MissionCompleted_B == false)
+			if (MissionSet_Current < MissionSet.Length && MissionSet[MissionSet_Current].MissionCompleted_B == false)
 			{
 				if (PlayerPrefs.GetInt(MissionSet[MissionSet_Current].SaveName_B, 0) >= MissionSet[MissionSet_Current].MissionValue_B)
 				{
@@ -744,7 +744,7 @@ public class Mgr_Missions : MyLoader
 				}
 			}
 
-			if (MissionSet[MissionSet_Current].MissionCompleted_C == false)
+			if (MissionSet_Current < MissionSet.Length && MissionSet[MissionSet_Current].MissionCompleted_C == false)
 			{
 				if (PlayerPrefs.GetInt(MissionSet[MissionSet_Current].SaveName_C, 0) >= MissionSet[MissionSet_Current].MissionValue_C)
 				{

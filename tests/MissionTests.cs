@@ -43,6 +43,20 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
+        /// <summary>Goal A finishing the last set, its other goals done, completes them all: x21 and the last achievement.</summary>
+        [Fact]
+        public void FinishingTheLastSetCompletesEverySet()
+        {
+            CompleteSets(19);
+            PlayerPrefs.SetInt("MC_19_B", 1);
+            PlayerPrefs.SetInt("MC_19_C", 1);
+            PlayerPrefs.SetInt("M58_TotalMagnets_20", 10000000);
+            ToMenu();
+            Assert.Equal(21, GameManager.Instance.Multiplier_Local);
+            Assert.Equal(new[] { "achievement_mission_set_10" }, GamesService.ReportedAchievements);
+            AssertNoExceptions();
+        }
+
         /// <summary>Skipping marks a goal done; the price is 1500 + 200 a set, capped at 4400, plus 300 for B and 500 for C.</summary>
         [Fact]
         public void SkipCompletesAGoalAtItsPrice()
