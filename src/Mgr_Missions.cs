@@ -1066,16 +1066,17 @@ public class Mgr_Missions : MyLoader
 		else if (MissionSet_Current == 8 && MissionSet[8].MissionCompleted_A == false)
 		{
 			// Total-score goals seed the accumulator from the saved total once after each reset.
-			// Later runs then add to the stored value instead of restarting at zero.
+			// Later runs then add to the stored value instead of restarting at zero. The
+			// accumulator holds GameManager's float score, a tenth of the points stored.
 			if (BL_M25_TS == false)
 			{
 				M25_TotalScores = PlayerPrefs.GetInt(MissionSet[8].SaveName_A, 0);
-				Float_M25_TS = M25_TotalScores;
+				Float_M25_TS = M25_TotalScores / 10f;
 				BL_M25_TS = true;
 			}
 			Float_M25_TS = GameManager.Instance.UpdateFloatScore(Float_M25_TS);
 
-			M25_TotalScores = GameManager.Instance.FloatToIntFinalScore();
+			M25_TotalScores = GameManager.Instance.FloatToIntByTen(Float_M25_TS);
 
 			PlayerPrefs.SetInt(MissionSet[8].SaveName_A, M25_TotalScores);
 		}
@@ -1089,12 +1090,12 @@ public class Mgr_Missions : MyLoader
 			if (BL_M32_TS == false)
 			{
 				M32_TotalScores = PlayerPrefs.GetInt(MissionSet[10].SaveName_B, 0);
-				Float_M32_TS = M32_TotalScores;
+				Float_M32_TS = M32_TotalScores / 10f;
 				BL_M32_TS = true;
 			}
 			Float_M32_TS = GameManager.Instance.UpdateFloatScore(Float_M32_TS);
 
-			M32_TotalScores = GameManager.Instance.FloatToIntFinalScore();
+			M32_TotalScores = GameManager.Instance.FloatToIntByTen(Float_M32_TS);
 
 			PlayerPrefs.SetInt(MissionSet[10].SaveName_B, M32_TotalScores);
 		}
@@ -1109,12 +1110,12 @@ public class Mgr_Missions : MyLoader
 			if (BL_M48_TSWJ == false)
 			{
 				M48_TotalScoresWJ = PlayerPrefs.GetInt(MissionSet[15].SaveName_C, 0);
-				Float_M48_TSWJ = M48_TotalScoresWJ;
+				Float_M48_TSWJ = M48_TotalScoresWJ / 10f;
 				BL_M48_TSWJ = true;
 			}
 			Float_M48_TSWJ = GameManager.Instance.UpdateFloatScore(Float_M48_TSWJ);
 
-			M48_TotalScoresWJ = GameManager.Instance.FloatToIntFinalScore();
+			M48_TotalScoresWJ = GameManager.Instance.FloatToIntByTen(Float_M48_TSWJ);
 
 			PlayerPrefs.SetInt(MissionSet[15].SaveName_C, M48_TotalScoresWJ);
 		}
@@ -1137,12 +1138,12 @@ public class Mgr_Missions : MyLoader
 			if (BL_M53_TSWR == false)
 			{
 				M53_TotalScoresWR = PlayerPrefs.GetInt(MissionSet[17].SaveName_B, 0);
-				Float_M53_TSWR = M53_TotalScoresWR;
+				Float_M53_TSWR = M53_TotalScoresWR / 10f;
 				BL_M53_TSWR = true;
 			}
 			Float_M53_TSWR = GameManager.Instance.UpdateFloatScore(Float_M53_TSWR);
 
-			M53_TotalScoresWR = GameManager.Instance.FloatToIntFinalScore();
+			M53_TotalScoresWR = GameManager.Instance.FloatToIntByTen(Float_M53_TSWR);
 
 			PlayerPrefs.SetInt(MissionSet[17].SaveName_B, M53_TotalScoresWR);
 		}
@@ -1151,12 +1152,12 @@ public class Mgr_Missions : MyLoader
 			if (BL_M59_TSWM == false)
 			{
 				M59_TotalScoresWM = PlayerPrefs.GetInt(MissionSet[19].SaveName_B, 0);
-				Float_M59_TSWM = M59_TotalScoresWM;
+				Float_M59_TSWM = M59_TotalScoresWM / 10f;
 				BL_M59_TSWM = true;
 			}
 			Float_M59_TSWM = GameManager.Instance.UpdateFloatScore(Float_M59_TSWM);
 
-			M59_TotalScoresWM = GameManager.Instance.FloatToIntFinalScore();
+			M59_TotalScoresWM = GameManager.Instance.FloatToIntByTen(Float_M59_TSWM);
 
 			PlayerPrefs.SetInt(MissionSet[19].SaveName_B, M59_TotalScoresWM);
 		}
@@ -1165,12 +1166,12 @@ public class Mgr_Missions : MyLoader
 			if (BL_M60_TS == false)
 			{
 				M60_TotalScores = PlayerPrefs.GetInt(MissionSet[19].SaveName_A, 0);
-				Float_M60_TS = M60_TotalScores;
+				Float_M60_TS = M60_TotalScores / 10f;
 				BL_M60_TS = true;
 			}
 			Float_M60_TS = GameManager.Instance.UpdateFloatScore(Float_M60_TS);
 
-			M60_TotalScores = GameManager.Instance.FloatToIntFinalScore();
+			M60_TotalScores = GameManager.Instance.FloatToIntByTen(Float_M60_TS);
 
 			PlayerPrefs.SetInt(MissionSet[19].SaveName_A, M60_TotalScores);
 		}
@@ -1224,10 +1225,12 @@ public class Mgr_Missions : MyLoader
 				PlayerPrefs.SetInt(MissionSet[15].SaveName_B, _JumpCount);
 			}
 			
-			// A jump voids set 15's goal C, so its score counter drops back to zero.
+			// A jump voids set 15's goal C, so its score counter drops back to zero, and the next
+			// score update seeds its accumulator again from that zero.
 			if (MissionSet[15].MissionCompleted_C == false)
 			{
 				PlayerPrefs.SetInt(MissionSet[15].SaveName_C, 0);
+				BL_M48_TSWJ = false;
 			}
 		}
 		else if (MissionSet_Current == 17 && MissionSet[17].MissionCompleted_A == false)
@@ -1282,6 +1285,7 @@ public class Mgr_Missions : MyLoader
 			{
 				// A slide voids the "score without sliding" progress of set 17's goal B.
 				PlayerPrefs.SetInt(MissionSet[17].SaveName_B, 0);
+				BL_M53_TSWR = false;
 			}
 		}
 		else if (MissionSet_Current == 18 && MissionSet[18].MissionCompleted_A == false)
@@ -1326,6 +1330,7 @@ public class Mgr_Missions : MyLoader
 		{
 			// Picking up a magnet voids the progress of set 19's goal B.
 			PlayerPrefs.SetInt(MissionSet[19].SaveName_B, 0);
+			BL_M59_TSWM = false;
 		}
 	}
 

@@ -107,6 +107,20 @@ namespace Game.Tests
             Assert.Equal(1, PlayerPrefs.GetInt(counter));
         }
 
+        /// <summary>Set 17's score goal adds to its saved total; a slide voids it and it counts again from zero.</summary>
+        [Fact]
+        public void ScoreGoalAddsToItsTotalUntilASlideVoidsIt()
+        {
+            CompleteSets(17);
+            PlayerPrefs.SetInt("M53_TotalScoresWR_25000", 1000);
+            StartRun();
+            Do("swipe left");
+            Do("wait 1");
+            Assert.InRange(PlayerPrefs.GetInt("M53_TotalScoresWR_25000"), 1100, 1500);
+            Do("swipe down");
+            Assert.InRange(PlayerPrefs.GetInt("M53_TotalScoresWR_25000"), 0, 100);
+        }
+
         /// <summary>Set 18's lane goal counts whole seconds of the current middle-lane stretch; leaving the lane clears it.</summary>
         [Fact]
         public void LaneTimeCountsTheCurrentStretch()
