@@ -1401,6 +1401,12 @@ public class Mgr_Missions : MyLoader
 			_ShieldCount += 1;
 			PlayerPrefs.SetInt(MissionSet[12].SaveName_C, _ShieldCount);
 		}
+		else if (MissionSet_Current == 18 && MissionSet[18].MissionCompleted_C == false)
+		{
+			int _ShieldCount = PlayerPrefs.GetInt(MissionSet[18].SaveName_C);
+			_ShieldCount += 1;
+			PlayerPrefs.SetInt(MissionSet[18].SaveName_C, _ShieldCount);
+		}
 	}
 
 	public void UpdateTurboCount()

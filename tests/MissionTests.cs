@@ -121,6 +121,19 @@ namespace Game.Tests
             Assert.InRange(PlayerPrefs.GetInt("M53_TotalScoresWR_25000"), 0, 100);
         }
 
+        /// <summary>A shield picked up in set 18 counts for its goal C.</summary>
+        [Fact]
+        public void ShieldsCountForSet18sGoalC()
+        {
+            CompleteSets(18);
+            StartRun();
+            Do("swipe left");
+            Do("wait 0.5");
+            Way.Ahead(Way.Power(2));
+            Do("wait 0.5");
+            Assert.Equal(1, PlayerPrefs.GetInt("M57_MiddleLane_50"));
+        }
+
         /// <summary>Set 18's lane goal counts whole seconds of the current middle-lane stretch; leaving the lane clears it.</summary>
         [Fact]
         public void LaneTimeCountsTheCurrentStretch()
