@@ -104,10 +104,8 @@ public class Mgr_Missions : MyLoader
 
 	public void ReloadMissionSets()
 	{
-		// A reload clears the current index before ResetStuff. The index is then recomputed from
-		// saved marks, so it can only land on the first set that is not fully complete.
-		MissionSet_Current = 0;
-
+		// ResetStuff recomputes the index from the saved marks, starting from the current one, so
+		// an advance reports the achievement of the set just finished.
 		ResetStuff();
 	}
 
@@ -553,6 +551,7 @@ public class Mgr_Missions : MyLoader
 		PlayerPrefs.SetInt(MissionSet[9].SaveName_B, 0);
 		PlayerPrefs.SetInt(MissionSet[10].SaveName_A, 0);
 		PlayerPrefs.SetInt(MissionSet[10].SaveName_C, 0);
+		PlayerPrefs.SetInt(MissionSet[12].SaveName_C, 0);
 		PlayerPrefs.SetInt(MissionSet[13].SaveName_A, 0);
 		PlayerPrefs.SetInt(MissionSet[13].SaveName_B, 0);
 		PlayerPrefs.SetInt(MissionSet[13].SaveName_C, 0);
@@ -644,9 +643,9 @@ public class Mgr_Missions : MyLoader
 		// Nothing is reported when the set did not change, so repeated calls do not report twice.
 		if (CurrentState != MissionSet_Current)
 		{
-		    // With fewer than nine configured entries, the set still advances but no achievement
+		    // With fewer than ten configured entries, the set still advances but no achievement
 		    // is sent.
-		    if (Google_Achievement_List.Count < 9)
+		    if (Google_Achievement_List.Count < 10)
 		    {
                 return;
 		    }
@@ -1040,7 +1039,8 @@ public class Mgr_Missions : MyLoader
 	}
 
 	/// <summary>
-	/// Writes score progress for the current set's score goal. Only the first matching branch runs.
+	/// Writes score progress for the current set's score goal. Only the first matching branch runs,
+	/// except that set 19's goal A counts beside its goal B.
 	/// </summary>
 	public void UpdateScoreCount()
 	{
@@ -1161,7 +1161,7 @@ public class Mgr_Missions : MyLoader
 
 			PlayerPrefs.SetInt(MissionSet[19].SaveName_B, M59_TotalScoresWM);
 		}
-		else if (MissionSet_Current == 19 && MissionSet[19].MissionCompleted_A == false)
+		if (MissionSet_Current == 19 && MissionSet[19].MissionCompleted_A == false)
 		{
 			if (BL_M60_TS == false)
 			{
