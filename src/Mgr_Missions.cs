@@ -104,10 +104,8 @@ public class Mgr_Missions : MyLoader
 
 	public void ReloadMissionSets()
 	{
-		// A reload clears the current index before ResetStuff. The index is then recomputed from
-		// saved marks, so it can only land on the first set that is not fully complete.
-		MissionSet_Current = 0;
-
+		// ResetStuff recomputes the index from the saved marks, starting from the current one, so
+		// an advance reports the achievement of the set just finished.
 		ResetStuff();
 	}
 
@@ -553,6 +551,7 @@ public class Mgr_Missions : MyLoader
 		PlayerPrefs.SetInt(MissionSet[9].SaveName_B, 0);
 		PlayerPrefs.SetInt(MissionSet[10].SaveName_A, 0);
 		PlayerPrefs.SetInt(MissionSet[10].SaveName_C, 0);
+		PlayerPrefs.SetInt(MissionSet[12].SaveName_C, 0);
 		PlayerPrefs.SetInt(MissionSet[13].SaveName_A, 0);
 		PlayerPrefs.SetInt(MissionSet[13].SaveName_B, 0);
 		PlayerPrefs.SetInt(MissionSet[13].SaveName_C, 0);
@@ -644,9 +643,9 @@ public class Mgr_Missions : MyLoader
 		// Nothing is reported when the set did not change, so repeated calls do not report twice.
 		if (CurrentState != MissionSet_Current)
 		{
-		    // With fewer than nine configured entries, the set still advances but no achievement
+		    // With fewer than ten configured entries, the set still advances but no achievement
 		    // is sent.
-		    if (Google_Achievement_List.Count < 9)
+		    if (Google_Achievement_List.Count < 10)
 		    {
                 return;
 		    }
@@ -728,12 +727,12 @@ public class Mgr_Missions : MyLoader
 					PlayerPrefs.SetInt(MissionSet[MissionSet_Current].MCString_A, 1);
 					MissionSet[MissionSet_Current].MissionCompleted_A = true;
 					// This call may advance MissionSet_Current. The B and C checks below then read
-					// the new set in the same frame.
+					// the new set in the same frame, unless it was the last one.
 					CheckForMissionState();
 				}
 			}
 
-			if (MissionSet[MissionSet_Current].MissionCompleted_B == false)
+			if (MissionSet_Current < MissionSet.Length && MissionSet[MissionSet_Current].MissionCompleted_B == false)
 			{
 				if (PlayerPrefs.GetInt(MissionSet[MissionSet_Current].SaveName_B, 0) >= MissionSet[MissionSet_Current].MissionValue_B)
 				{
@@ -744,7 +743,7 @@ public class Mgr_Missions : MyLoader
 				}
 			}
 
-			if (MissionSet[MissionSet_Current].MissionCompleted_C == false)
+			if (MissionSet_Current < MissionSet.Length && MissionSet[MissionSet_Current].MissionCompleted_C == false)
 			{
 				if (PlayerPrefs.GetInt(MissionSet[MissionSet_Current].SaveName_C, 0) >= MissionSet[MissionSet_Current].MissionValue_C)
 				{
@@ -1040,7 +1039,8 @@ public class Mgr_Missions : MyLoader
 	}
 
 	/// <summary>
-	/// Writes score progress for the current set's score goal. Only the first matching branch runs.
+	/// Writes score progress for the current set's score goal. Only the first matching branch runs,
+	/// except that set 19's goal A counts beside its goal B.
 	/// </summary>
 	public void UpdateScoreCount()
 	{
@@ -1066,16 +1066,17 @@ public class Mgr_Missions : MyLoader
 		else if (MissionSet_Current == 8 && MissionSet[8].MissionCompleted_A == false)
 		{
 			// Total-score goals seed the accumulator from the saved total once after each reset.
-			// Later runs then add to the stored value instead of restarting at zero.
+			// Later runs then add to the stored value instead of restarting at zero. The
+			// accumulator holds GameManager's float score, a tenth of the points stored.
 			if (BL_M25_TS == false)
 			{
 				M25_TotalScores = PlayerPrefs.GetInt(MissionSet[8].SaveName_A, 0);
-				Float_M25_TS = M25_TotalScores;
+				Float_M25_TS = M25_TotalScores / 10f;
 				BL_M25_TS = true;
 			}
 			Float_M25_TS = GameManager.Instance.UpdateFloatScore(Float_M25_TS);
 
-			M25_TotalScores = GameManager.Instance.FloatToIntFinalScore();
+			M25_TotalScores = GameManager.Instance.FloatToIntByTen(Float_M25_TS);
 
 			PlayerPrefs.SetInt(MissionSet[8].SaveName_A, M25_TotalScores);
 		}
@@ -1089,12 +1090,12 @@ public class Mgr_Missions : MyLoader
 			if (BL_M32_TS == false)
 			{
 				M32_TotalScores = PlayerPrefs.GetInt(MissionSet[10].SaveName_B, 0);
-				Float_M32_TS = M32_TotalScores;
+				Float_M32_TS = M32_TotalScores / 10f;
 				BL_M32_TS = true;
 			}
 			Float_M32_TS = GameManager.Instance.UpdateFloatScore(Float_M32_TS);
 
-			M32_TotalScores = GameManager.Instance.FloatToIntFinalScore();
+			M32_TotalScores = GameManager.Instance.FloatToIntByTen(Float_M32_TS);
 
 			PlayerPrefs.SetInt(MissionSet[10].SaveName_B, M32_TotalScores);
 		}
@@ -1109,12 +1110,12 @@ public class Mgr_Missions : MyLoader
 			if (BL_M48_TSWJ == false)
 			{
 				M48_TotalScoresWJ = PlayerPrefs.GetInt(MissionSet[15].SaveName_C, 0);
-				Float_M48_TSWJ = M48_TotalScoresWJ;
+				Float_M48_TSWJ = M48_TotalScoresWJ / 10f;
 				BL_M48_TSWJ = true;
 			}
 			Float_M48_TSWJ = GameManager.Instance.UpdateFloatScore(Float_M48_TSWJ);
 
-			M48_TotalScoresWJ = GameManager.Instance.FloatToIntFinalScore();
+			M48_TotalScoresWJ = GameManager.Instance.FloatToIntByTen(Float_M48_TSWJ);
 
 			PlayerPrefs.SetInt(MissionSet[15].SaveName_C, M48_TotalScoresWJ);
 		}
@@ -1137,12 +1138,12 @@ public class Mgr_Missions : MyLoader
 			if (BL_M53_TSWR == false)
 			{
 				M53_TotalScoresWR = PlayerPrefs.GetInt(MissionSet[17].SaveName_B, 0);
-				Float_M53_TSWR = M53_TotalScoresWR;
+				Float_M53_TSWR = M53_TotalScoresWR / 10f;
 				BL_M53_TSWR = true;
 			}
 			Float_M53_TSWR = GameManager.Instance.UpdateFloatScore(Float_M53_TSWR);
 
-			M53_TotalScoresWR = GameManager.Instance.FloatToIntFinalScore();
+			M53_TotalScoresWR = GameManager.Instance.FloatToIntByTen(Float_M53_TSWR);
 
 			PlayerPrefs.SetInt(MissionSet[17].SaveName_B, M53_TotalScoresWR);
 		}
@@ -1151,26 +1152,26 @@ public class Mgr_Missions : MyLoader
 			if (BL_M59_TSWM == false)
 			{
 				M59_TotalScoresWM = PlayerPrefs.GetInt(MissionSet[19].SaveName_B, 0);
-				Float_M59_TSWM = M59_TotalScoresWM;
+				Float_M59_TSWM = M59_TotalScoresWM / 10f;
 				BL_M59_TSWM = true;
 			}
 			Float_M59_TSWM = GameManager.Instance.UpdateFloatScore(Float_M59_TSWM);
 
-			M59_TotalScoresWM = GameManager.Instance.FloatToIntFinalScore();
+			M59_TotalScoresWM = GameManager.Instance.FloatToIntByTen(Float_M59_TSWM);
 
 			PlayerPrefs.SetInt(MissionSet[19].SaveName_B, M59_TotalScoresWM);
 		}
-		else if (MissionSet_Current == 19 && MissionSet[19].MissionCompleted_A == false)
+		if (MissionSet_Current == 19 && MissionSet[19].MissionCompleted_A == false)
 		{
 			if (BL_M60_TS == false)
 			{
 				M60_TotalScores = PlayerPrefs.GetInt(MissionSet[19].SaveName_A, 0);
-				Float_M60_TS = M60_TotalScores;
+				Float_M60_TS = M60_TotalScores / 10f;
 				BL_M60_TS = true;
 			}
 			Float_M60_TS = GameManager.Instance.UpdateFloatScore(Float_M60_TS);
 
-			M60_TotalScores = GameManager.Instance.FloatToIntFinalScore();
+			M60_TotalScores = GameManager.Instance.FloatToIntByTen(Float_M60_TS);
 
 			PlayerPrefs.SetInt(MissionSet[19].SaveName_A, M60_TotalScores);
 		}
@@ -1224,10 +1225,12 @@ public class Mgr_Missions : MyLoader
 				PlayerPrefs.SetInt(MissionSet[15].SaveName_B, _JumpCount);
 			}
 			
-			// A jump voids set 15's goal C, so its score counter drops back to zero.
+			// A jump voids set 15's goal C, so its score counter drops back to zero, and the next
+			// score update seeds its accumulator again from that zero.
 			if (MissionSet[15].MissionCompleted_C == false)
 			{
 				PlayerPrefs.SetInt(MissionSet[15].SaveName_C, 0);
+				BL_M48_TSWJ = false;
 			}
 		}
 		else if (MissionSet_Current == 17 && MissionSet[17].MissionCompleted_A == false)
@@ -1282,6 +1285,7 @@ public class Mgr_Missions : MyLoader
 			{
 				// A slide voids the "score without sliding" progress of set 17's goal B.
 				PlayerPrefs.SetInt(MissionSet[17].SaveName_B, 0);
+				BL_M53_TSWR = false;
 			}
 		}
 		else if (MissionSet_Current == 18 && MissionSet[18].MissionCompleted_A == false)
@@ -1326,6 +1330,7 @@ public class Mgr_Missions : MyLoader
 		{
 			// Picking up a magnet voids the progress of set 19's goal B.
 			PlayerPrefs.SetInt(MissionSet[19].SaveName_B, 0);
+			BL_M59_TSWM = false;
 		}
 	}
 
@@ -1395,6 +1400,12 @@ public class Mgr_Missions : MyLoader
 			int _ShieldCount = PlayerPrefs.GetInt(MissionSet[12].SaveName_C);
 			_ShieldCount += 1;
 			PlayerPrefs.SetInt(MissionSet[12].SaveName_C, _ShieldCount);
+		}
+		else if (MissionSet_Current == 18 && MissionSet[18].MissionCompleted_C == false)
+		{
+			int _ShieldCount = PlayerPrefs.GetInt(MissionSet[18].SaveName_C);
+			_ShieldCount += 1;
+			PlayerPrefs.SetInt(MissionSet[18].SaveName_C, _ShieldCount);
 		}
 	}
 

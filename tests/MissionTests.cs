@@ -43,6 +43,20 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
+        /// <summary>Goal A finishing the last set, its other goals done, completes them all: x21 and the last achievement.</summary>
+        [Fact]
+        public void FinishingTheLastSetCompletesEverySet()
+        {
+            CompleteSets(19);
+            PlayerPrefs.SetInt("MC_19_B", 1);
+            PlayerPrefs.SetInt("MC_19_C", 1);
+            PlayerPrefs.SetInt("M58_TotalMagnets_20", 10000000);
+            ToMenu();
+            Assert.Equal(21, GameManager.Instance.Multiplier_Local);
+            Assert.Equal(new[] { "achievement_mission_set_10" }, GamesService.ReportedAchievements);
+            AssertNoExceptions();
+        }
+
         /// <summary>Skipping marks a goal done; the price is 1500 + 200 a set, capped at 4400, plus 300 for B and 500 for C.</summary>
         [Fact]
         public void SkipCompletesAGoalAtItsPrice()
@@ -91,6 +105,33 @@ namespace Game.Tests
                     EngineHost.Step();
             }
             Assert.Equal(1, PlayerPrefs.GetInt(counter));
+        }
+
+        /// <summary>Set 17's score goal adds to its saved total; a slide voids it and it counts again from zero.</summary>
+        [Fact]
+        public void ScoreGoalAddsToItsTotalUntilASlideVoidsIt()
+        {
+            CompleteSets(17);
+            PlayerPrefs.SetInt("M53_TotalScoresWR_25000", 1000);
+            StartRun();
+            Do("swipe left");
+            Do("wait 1");
+            Assert.InRange(PlayerPrefs.GetInt("M53_TotalScoresWR_25000"), 1100, 1500);
+            Do("swipe down");
+            Assert.InRange(PlayerPrefs.GetInt("M53_TotalScoresWR_25000"), 0, 100);
+        }
+
+        /// <summary>A shield picked up in set 18 counts for its goal C.</summary>
+        [Fact]
+        public void ShieldsCountForSet18sGoalC()
+        {
+            CompleteSets(18);
+            StartRun();
+            Do("swipe left");
+            Do("wait 0.5");
+            Way.Ahead(Way.Power(2));
+            Do("wait 0.5");
+            Assert.Equal(1, PlayerPrefs.GetInt("M57_MiddleLane_50"));
         }
 
         /// <summary>Set 18's lane goal counts whole seconds of the current middle-lane stretch; leaving the lane clears it.</summary>
