@@ -431,8 +431,8 @@ public class MainUI_Controller : MonoBehaviour
             Player_Button_List[0].SetPlayerUnLockSuccessFull();
             // Set Total Coins Deducted
             TotalCoin = TotalCoin - Amount_Player_2_Lisa;
-            // Saved immediately so the spent coins persist.
-            GameManager.Instance.SetCoinCount(TotalCoin);
+            // Saved immediately so the spent coins persist, with a free-coin reward still counting up.
+            GameManager.Instance.SetCoinCount(TotalCoin + Coins_Local_Earned);
         }
         else
         {
@@ -449,7 +449,7 @@ public class MainUI_Controller : MonoBehaviour
             Player_Button_List[1].SetPlayerUnLockSuccessFull();
             // Set Total Coins Deducted
             TotalCoin = TotalCoin - Amount_Player_3_Jackson;
-            GameManager.Instance.SetCoinCount(TotalCoin);
+            GameManager.Instance.SetCoinCount(TotalCoin + Coins_Local_Earned);
         }
         else
         {
@@ -466,7 +466,7 @@ public class MainUI_Controller : MonoBehaviour
             Player_Button_List[2].SetPlayerUnLockSuccessFull();
             // Set Total Coins Deducted
             TotalCoin = TotalCoin - Amount_Player_4_Gorge;
-            GameManager.Instance.SetCoinCount(TotalCoin);
+            GameManager.Instance.SetCoinCount(TotalCoin + Coins_Local_Earned);
         }
         else
         {
@@ -483,7 +483,7 @@ public class MainUI_Controller : MonoBehaviour
             Player_Button_List[3].SetPlayerUnLockSuccessFull();
             // Set Total Coins Deducted
             TotalCoin = TotalCoin - Amount_Player_5_NinjaKid;
-            GameManager.Instance.SetCoinCount(TotalCoin);
+            GameManager.Instance.SetCoinCount(TotalCoin + Coins_Local_Earned);
         }
         else
         {
@@ -500,7 +500,7 @@ public class MainUI_Controller : MonoBehaviour
             Player_Button_List[4].SetPlayerUnLockSuccessFull();
             // Set Total Coins Deducted
             TotalCoin = TotalCoin - Amount_Player_6_Grandpa;
-            GameManager.Instance.SetCoinCount(TotalCoin);
+            GameManager.Instance.SetCoinCount(TotalCoin + Coins_Local_Earned);
         }
         else
         {
