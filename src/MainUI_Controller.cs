@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Services;
 
 /// <summary>
 /// Main menu controller. Instance is set in Awake. TotalCoin is only a local copy of the saved
@@ -163,10 +164,19 @@ public class MainUI_Controller : MonoBehaviour
         int LastRewardedMin = PlayerPrefs.GetInt(Key_Min, -1);
         int LastRewardedHour = PlayerPrefs.GetInt(Key_Hour, -1);
         int LastRewardedDay = PlayerPrefs.GetInt(Key_Day, -1);
-        int CurDay = System.DateTime.Now.Day;
-        int CurHour = System.DateTime.Now.Hour;
-        int CurMin = System.DateTime.Now.Minute;
-        // CurMin now holds the minutes left. Example: a stored 40 at minute 31 leaves 9.
+        int CurDay = TimeSource.Now.Value.Day;
+        int CurHour = TimeSource.Now.Value.Hour;
+        int CurMin = TimeSource.Now.Value.Minute;
+        // In the hour after the rewarded one, the time reads on from it: 11:02 as 10:62.
+        System.DateTime HourAgo = TimeSource.Now.Value.AddHours(-1);
+        if (HourAgo.Hour == LastRewardedHour && HourAgo.Day == LastRewardedDay)
+        {
+            CurDay = HourAgo.Day;
+            CurHour = HourAgo.Hour;
+            CurMin += 60;
+        }
+        // CurMin now holds the minutes left. Example: a stored 40 at minute 31 leaves 9, and a
+        // stored 65 at minute 2 of the next hour leaves 3.
         CurMin = LastRewardedMin - CurMin;
 
 
@@ -212,13 +222,13 @@ public class MainUI_Controller : MonoBehaviour
         StartCoroutine(AnimateFreeCoin());
 
 
-        int CurMin = System.DateTime.Now.Minute;
+        int CurMin = TimeSource.Now.Value.Minute;
 
         // Save All Minimum values
-        PlayerPrefs.SetInt(Key_Day, System.DateTime.Now.Day);
-        PlayerPrefs.SetInt(Key_Hour, System.DateTime.Now.Hour);
+        PlayerPrefs.SetInt(Key_Day, TimeSource.Now.Value.Day);
+        PlayerPrefs.SetInt(Key_Hour, TimeSource.Now.Value.Hour);
         // Example: a reward at minute 50 stores 65, and the countdown reads 65 minus the current
-        // minute.
+        // minute, which counts on from 60 in the next hour.
         PlayerPrefs.SetInt(Key_Min, (CurMin + 15));
 
 
@@ -281,12 +291,14 @@ public class MainUI_Controller : MonoBehaviour
     IEnumerator WaitForFreeCoinsEnable()
     {
         int lastMin = PlayerPrefs.GetInt(Key_Min, -1);
+        int lastHour = PlayerPrefs.GetInt(Key_Hour, -1);
         int CurMin = lastMin;
         while (CurMin > 0)
         {
-            CurMin = lastMin - System.DateTime.Now.Minute;
+            // Each hour since the rewarded one counts 60 minutes more.
+            CurMin = lastMin - TimeSource.Now.Value.Minute - (TimeSource.Now.Value.Hour - lastHour + 24) % 24 * 60;
             // Shows minutes left and seconds to the next minute. Example: second 15 gives 9:45.
-            WaitButton.Text = string.Empty + CurMin + ":" + (60 - System.DateTime.Now.Second);
+            WaitButton.Text = string.Empty + CurMin + ":" + (60 - TimeSource.Now.Value.Second);
             // Leaves without re-checking. ShowHide_MainUI re-checks when the menu is shown again.
             if (!IsMainMenu)
                 yield break;

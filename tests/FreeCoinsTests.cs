@@ -1,3 +1,5 @@
+using System;
+using Services;
 using Xunit;
 
 namespace Game.Tests
@@ -10,7 +12,7 @@ namespace Game.Tests
             Do("wait 3");
         }
 
-        /// <summary>Job 16 behind the lock: the pop-up shuffles, a tap draws a reward that Collect gives the game-over screen up at the menu, with a video ready the button offers it (watching: the next test), the menu's collect saves its unloaded count plus 500 and starts the wait countdown.</summary>
+        /// <summary>Job 16 behind the lock: the pop-up shuffles, a tap draws a reward that Collect gives the game-over screen up at the menu, with a video ready the button offers it (watching: the next test), the menu's collect saves its unloaded count plus 500 and starts the wait countdown, which runs on past the hour and gives the button back after 15 minutes.</summary>
         [Fact]
         public void FreeCoinsFromThePopUpAVideoAndTheCountdown()
         {
@@ -35,11 +37,19 @@ namespace Game.Tests
             Assert.True(UserPopUp.Instance.UserDialog_List[0].activeSelf);
 
             Do("video off");
+            TimeSource.Set(new DateTime(2027, 1, 4, 10, 50, 0));
             Do("click UserPopUp OnClick_CollectFreeCoins");
             Assert.Equal(500, game.GetTotalCoins());
             Assert.False(menu.FreeCoinsButton.gameObject.activeSelf);
             Assert.True(menu.WaitButton.gameObject.activeSelf);
             Assert.Matches(@"^\d+:\d+$", menu.WaitButton.Text);
+            TimeSource.Set(new DateTime(2027, 1, 4, 11, 2, 0));
+            Do("wait 1");
+            Assert.Equal("3:60", menu.WaitButton.Text);
+            TimeSource.Set(new DateTime(2027, 1, 4, 11, 5, 0));
+            Do("wait 2");
+            Assert.True(menu.FreeCoinsButton.gameObject.activeSelf);
+            Assert.False(menu.WaitButton.gameObject.activeSelf);
             AssertNoExceptions();
         }
 
