@@ -74,10 +74,9 @@ public class GameOver_Controller : MonoBehaviour
 			Ad_Title.GetComponent<dfLabel>().Text = PromoTitle;
 			
 			string desc		= PluginManager.Instance.getPromoDesc();
-			// Only descriptions longer than 60 chars are cut and shown; shorter ones are replaced
-			// by the fixed text.
-			if (desc.Length > 60) {
-				desc 		= desc.Substring(0,60);
+			// Descriptions are cut to 60 chars; only an empty one is replaced by the fixed text.
+			if (desc.Length > 0) {
+				desc 		= desc.Substring(0,System.Math.Min(desc.Length,60));
 				Ad_Desc.GetComponent<dfLabel>().Text = desc;
 			}else {				
 				Ad_Desc.GetComponent<dfLabel>().Text = "We launched a new Game in Google Play. Click to Download and Play.";
@@ -150,8 +149,8 @@ public class GameOver_Controller : MonoBehaviour
 		
 		Coins_Local = 0;
 		
-		// The loop is driven by coins alone; stars only advance while coins remain.
-		while(Coins_Local_Earned > 0)
+		// Runs until both coins and stars are counted.
+		while(Coins_Local_Earned > 0 || Stars_Local_Earned > 0)
 		{
 			Inc_Values = UpdateIncrimentValues(Coins_Local_Earned,Stars_Local_Earned);	
 			
@@ -383,6 +382,7 @@ public class GameOver_Controller : MonoBehaviour
 		
 		Stars_Total			= 0;
 		Stars_Local			= 0;
+		Stars_Local_Earned	= 0;
 	}
 	
 	private int[] UpdateIncrimentValues(int CollectedCoin, int CollectedStar)
