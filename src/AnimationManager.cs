@@ -75,6 +75,7 @@ public class AnimationManager : MonoBehaviour {
 	public void Run(){
 		PLC.isRoll = false;
 		PLC.isJump = false;
+		PLC.isBarSlide = false;
 		mCurrentAnimation.Play(RunStraight.animation.name);
 
 		// speed_Run is computed but never applied to a clip here. At twice the start speed and a

@@ -81,6 +81,26 @@ namespace Game.Tests
             Assert.False(runner.PlayerAlive());
         }
 
+        /// <summary>A lane change ends a bar slide: a duckable barrier in the new lane is a hit.</summary>
+        [Fact]
+        public void ALaneChangeEndsABarSlide()
+        {
+            var runner = RunInLeftLane();
+            var entry = new GameObject("SliderEntry");
+            entry.AddComponent<SliderEntry>();
+            var box = entry.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(1.5f, 3f, 0.5f);
+            entry.transform.position = Ahead(-2.5f, 3f);
+            Do("wait 0.5");
+            Assert.True(runner.isBarSlide);
+            Do("swipe right");
+            Do("wait 0.5");
+            Barrier(Type.Duckable, 0f, 5f);
+            Do("wait 0.5");
+            Assert.False(runner.PlayerAlive());
+        }
+
         /// <summary>Into the left lane, clear of the pickups the scene lays in the middle one.</summary>
         static Player_Controller RunInLeftLane()
         {
