@@ -292,6 +292,7 @@ public class GameManager : MyLoader
         ObjectManager.Instance.Reset_SO();
         ObstacleManager.Instance.Reset_SO();
         PowerUp_Manager.Instance.Reset_SO();
+        Mgr_Missions.Instance.Reset_SO();
         Coins_Local = 0;
         Stars_Local = 0;
         Score_Local = 0;

@@ -35,8 +35,10 @@ namespace Game.Tests
 
             Do("pause");
             Assert.True(game.IsGamePaused && game.Container_PauseMenu.activeSelf && Time.timeScale == 0f);
+            Assert.NotEqual(0, PlayerPrefs.GetInt("M03_SingleScores_1000"));
             Do("click GameManager GoHome");
             Do("wait 0.1");
+            Assert.Equal(0, PlayerPrefs.GetInt("M03_SingleScores_1000"));
             Assert.Equal((1f, false, false), (Time.timeScale, game.IsGamePaused, game.IsPlayerRunning));
             Assert.Equal((0f, 0, 0), (runner.position.z, game.Coins_Local, game.Score_Local));
             Assert.True(game.MainMenuCamera.gameObject.activeSelf && !game.PlayerCamera.gameObject.activeSelf);
