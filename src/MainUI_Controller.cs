@@ -164,11 +164,12 @@ public class MainUI_Controller : MonoBehaviour
         int LastRewardedMin = PlayerPrefs.GetInt(Key_Min, -1);
         int LastRewardedHour = PlayerPrefs.GetInt(Key_Hour, -1);
         int LastRewardedDay = PlayerPrefs.GetInt(Key_Day, -1);
-        int CurDay = TimeSource.Now.Value.Day;
-        int CurHour = TimeSource.Now.Value.Hour;
-        int CurMin = TimeSource.Now.Value.Minute;
+        System.DateTime Now = TimeSource.Now.Value;
+        int CurDay = Now.Day;
+        int CurHour = Now.Hour;
+        int CurMin = Now.Minute;
         // In the hour after the rewarded one, the time reads on from it: 11:02 as 10:62.
-        System.DateTime HourAgo = TimeSource.Now.Value.AddHours(-1);
+        System.DateTime HourAgo = Now.AddHours(-1);
         if (HourAgo.Hour == LastRewardedHour && HourAgo.Day == LastRewardedDay)
         {
             CurDay = HourAgo.Day;
@@ -222,11 +223,12 @@ public class MainUI_Controller : MonoBehaviour
         StartCoroutine(AnimateFreeCoin());
 
 
-        int CurMin = TimeSource.Now.Value.Minute;
+        System.DateTime Now = TimeSource.Now.Value;
+        int CurMin = Now.Minute;
 
         // Save All Minimum values
-        PlayerPrefs.SetInt(Key_Day, TimeSource.Now.Value.Day);
-        PlayerPrefs.SetInt(Key_Hour, TimeSource.Now.Value.Hour);
+        PlayerPrefs.SetInt(Key_Day, Now.Day);
+        PlayerPrefs.SetInt(Key_Hour, Now.Hour);
         // Example: a reward at minute 50 stores 65, and the countdown reads 65 minus the current
         // minute, which counts on from 60 in the next hour.
         PlayerPrefs.SetInt(Key_Min, (CurMin + 15));
@@ -296,9 +298,10 @@ public class MainUI_Controller : MonoBehaviour
         while (CurMin > 0)
         {
             // Each hour since the rewarded one counts 60 minutes more.
-            CurMin = lastMin - TimeSource.Now.Value.Minute - (TimeSource.Now.Value.Hour - lastHour + 24) % 24 * 60;
+            System.DateTime Now = TimeSource.Now.Value;
+            CurMin = lastMin - Now.Minute - (Now.Hour - lastHour + 24) % 24 * 60;
             // Shows minutes left and seconds to the next minute. Example: second 15 gives 9:45.
-            WaitButton.Text = string.Empty + CurMin + ":" + (60 - TimeSource.Now.Value.Second);
+            WaitButton.Text = string.Empty + CurMin + ":" + (60 - Now.Second);
             // Leaves without re-checking. ShowHide_MainUI re-checks when the menu is shown again.
             if (!IsMainMenu)
                 yield break;
