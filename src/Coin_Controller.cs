@@ -9,7 +9,7 @@ public class Coin_Controller : MonoBehaviour
 	private float TimeOffset;
 	private Transform CoinObject; 
 	private Transform Player;
-	private Vector3 StarPosition;
+	private Vector3 CoinPosition;
 	private bool AffectedByMagnet;
 	private float MagnetDistance = 10.0f;
 
@@ -26,7 +26,7 @@ public class Coin_Controller : MonoBehaviour
 		else
 		{
 			float GapBewnCoins = 3; 
-			float sZ = GapBewnCoins * (float)index;
+			float sZ = GapBewnCoins * index;
 			transform.localPosition = new Vector3 (0.0001f, 0.0001f, sZ);
 		}
 		if(CoinObject)
@@ -43,7 +43,7 @@ public class Coin_Controller : MonoBehaviour
 		// 19, so 100–190°/s.
 		if(CoinObject.gameObject.activeInHierarchy)
 		{
-			(CoinObject.transform as Transform).Rotate (Vector3.up * TimeOffset * Time.deltaTime * Speed_Turn);
+			CoinObject.Rotate (Vector3.up * TimeOffset * Time.deltaTime * Speed_Turn);
 			if(PowerUp_Manager.Instance.MagnetActive)
 			{
 				CheckForMagnet ();
@@ -58,7 +58,7 @@ public class Coin_Controller : MonoBehaviour
 			this.gameObject.tag = "Coin";
 		}
 		// Records the spawn spot so ResetCoin can put a magnet-pulled coin back.
-		StarPosition = transform.localPosition;
+		CoinPosition = transform.localPosition;
 		Player = Player_Controller.Instance.transform;
 		TimeOffset = Random.Range (Speed_Turn, 20);
 		AffectedByMagnet = false;
@@ -85,7 +85,7 @@ public class Coin_Controller : MonoBehaviour
 	private void ResetCoin ()
 	{
 		this.gameObject.SetActive (false);
-		transform.localPosition = StarPosition;
+		transform.localPosition = CoinPosition;
 	}
 
 	private void CheckForMagnet ()

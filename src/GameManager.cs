@@ -217,7 +217,7 @@ public class GameManager : MyLoader
             if (IsPlayerRunning)
             {
                 UpdateScoreCount();
-                DistanceTravelled += (Time.deltaTime * 1f);
+                DistanceTravelled += Time.deltaTime;
             }
 
             yield return null;
@@ -703,9 +703,7 @@ public class GameManager : MyLoader
     /// </summary>
     public int FloatToIntFinalScore()
     {
-        int ScoreTemp = (int)(Score_Local + (Coins_Local + (Stars_Local * 10)) * Coins_Multiplier_For_Score);
-
-        return ScoreTemp;
+        return Score_Local + (Coins_Local + (Stars_Local * 10)) * Coins_Multiplier_For_Score;
     }
 
     public float UpdateFloatScore(float FloatScore)

@@ -119,7 +119,7 @@ public class GameOver_Controller : MonoBehaviour
 		int TotalStarsEarned	= Stars_Total + Stars_Local_Earned;
 		// A coin is worth 24 points and a star is worth 5 coins. For example, score 1000 with 10
 		// coins and 2 stars gives 1000 + (10 + 10) * 24 = 1480.
-		int TotalScore			= Score_Local + ( Coins_Local_Earned + (Stars_Local_Earned*5) ) *24;
+		int TotalScore			= Score_Local + ( Coins_Local_Earned + (Stars_Local_Earned*5) ) * GameManager.Coins_Multiplier_For_Score;
 		
 		// Totals are stored before the counter animation runs, so leaving the screen early loses
 		// nothing.
@@ -400,7 +400,7 @@ public class GameOver_Controller : MonoBehaviour
 		Val[1] = tStarSend;
 		// Uses the same weighting as SaveGameInitially, so the displayed score climbs toward the
 		// saved total.
-		Val[2]	= (Val[0]+( 5 * Val[1] )) * 24;
+		Val[2]	= (Val[0]+( 5 * Val[1] )) * GameManager.Coins_Multiplier_For_Score;
 		
 		return Val;
 	}

@@ -116,7 +116,7 @@ public class Star_Controller : MonoBehaviour
 			
 		}
 		CombineFXQuad.transform.localScale+=Vector3.one * GrowShrinkRate*Time.deltaTime;
-		CombineFXQuad.transform.Rotate(Vector3.forward * Time.deltaTime* 100f);
+		CombineFXQuad.transform.Rotate(Vector3.forward * Time.deltaTime* Speed_Shrink);
 	}
 	
 	void OnEnable()
@@ -131,7 +131,7 @@ public class Star_Controller : MonoBehaviour
 	void OnDisable()
 	{
 
-		ResetCoin();
+		ResetStar();
 	}
 	
 	void OnTriggerEnter(Collider Target)
@@ -141,12 +141,12 @@ public class Star_Controller : MonoBehaviour
 			GameManager.Instance.UpdateStarCount();
 			SoundManager.Instance.Play_CoinSound(false);
 		
-			ResetCoin();
+			ResetStar();
 			Player_Controller.Instance.FreezeAndShowCameraRotation();	
 		}
 	}
 	
-	void ResetCoin()
+	void ResetStar()
 	{
 		gameObject.SetActive(false);
 		transform.localPosition=StarPosition;
