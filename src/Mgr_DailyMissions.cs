@@ -21,19 +21,15 @@ public class Mgr_DailyMissions : MonoBehaviour {
 	float PopUpStartTime;
 	bool IsPopUpVisible;
 
-	/// <summary>
-	/// Total_Coins holds the stars collected so far for the mission, and
-	/// Mission_Total_Coins_To_Collect holds the star goal.
-	/// </summary>
 	public struct DailyMissions{
 		
 		public string MissionName;
 		public string PopUpText;
 		public string Key_Save_Coins;
-		public int  Total_Coins;
+		public int  Total_Stars;
 		public bool IsMissionComplete;
 		public bool IsMissionOn;
-		public int Mission_Total_Coins_To_Collect;
+		public int Mission_Total_Stars_To_Collect;
 		
 	}
 
@@ -71,42 +67,42 @@ public class Mgr_DailyMissions : MonoBehaviour {
 		DailyMissionSet [0].Key_Save_Coins = "Key_Save_Coins_0";
 		// Progress is kept per mission under its own key, so a partly finished mission survives a
 		// restart.
-		DailyMissionSet [0].Total_Coins		 = PlayerPrefs.GetInt(DailyMissionSet [0].Key_Save_Coins, 0);
+		DailyMissionSet [0].Total_Stars		 = PlayerPrefs.GetInt(DailyMissionSet [0].Key_Save_Coins, 0);
 		DailyMissionSet [0].IsMissionComplete = false;
 		DailyMissionSet [0].IsMissionOn = false;
-		DailyMissionSet [0].Mission_Total_Coins_To_Collect = 20;
+		DailyMissionSet [0].Mission_Total_Stars_To_Collect = 20;
 		
 		DailyMissionSet [1].MissionName		 = "Collect 40 stars and Earn bonus 2 Healthkit";
 		DailyMissionSet [1].PopUpText 		 = "Collect 40 stars and Earn bonus 2 Healthkit.";
 		DailyMissionSet [1].Key_Save_Coins 	 = "Key_Save_Coins_1";
-		DailyMissionSet [1].Total_Coins		 = PlayerPrefs.GetInt(DailyMissionSet [1].Key_Save_Coins, 0);
+		DailyMissionSet [1].Total_Stars		 = PlayerPrefs.GetInt(DailyMissionSet [1].Key_Save_Coins, 0);
 		DailyMissionSet [1].IsMissionComplete = false;
 		DailyMissionSet [1].IsMissionOn 	 = false;
-		DailyMissionSet [1].Mission_Total_Coins_To_Collect = 40;
+		DailyMissionSet [1].Mission_Total_Stars_To_Collect = 40;
 		
 		DailyMissionSet [2].MissionName = "Collect 60 stars and Earn bonus 2000 coins";
 		DailyMissionSet [2].PopUpText = "Collect 60 stars and Earn bonus 2000 coins.";
 		DailyMissionSet [2].Key_Save_Coins = "Key_Save_Coins_2";
-		DailyMissionSet [2].Total_Coins		 = PlayerPrefs.GetInt(DailyMissionSet [2].Key_Save_Coins, 0);
+		DailyMissionSet [2].Total_Stars		 = PlayerPrefs.GetInt(DailyMissionSet [2].Key_Save_Coins, 0);
 		DailyMissionSet [2].IsMissionComplete = false;
 		DailyMissionSet [2].IsMissionOn 	 = false;
-		DailyMissionSet [2].Mission_Total_Coins_To_Collect = 60;
+		DailyMissionSet [2].Mission_Total_Stars_To_Collect = 60;
 		
 		DailyMissionSet [3].MissionName = "Collect 80 stars and Earn bonus 4 Healthkits";
 		DailyMissionSet [3].PopUpText = "Collect 80 stars and Earn bonus 4 Healthkits.";
 		DailyMissionSet [3].Key_Save_Coins = "Key_Save_Coins_3";
-		DailyMissionSet [3].Total_Coins		 = PlayerPrefs.GetInt(DailyMissionSet [3].Key_Save_Coins, 0);
+		DailyMissionSet [3].Total_Stars		 = PlayerPrefs.GetInt(DailyMissionSet [3].Key_Save_Coins, 0);
 		DailyMissionSet [3].IsMissionComplete = false;
 		DailyMissionSet [3].IsMissionOn 	 = false;
-		DailyMissionSet [3].Mission_Total_Coins_To_Collect = 80;
+		DailyMissionSet [3].Mission_Total_Stars_To_Collect = 80;
 		
 		DailyMissionSet [4].MissionName = "Collect 100 stars and Earn bonus 5000 coins";
 		DailyMissionSet [4].PopUpText = "Collect 100 stars and Earn bonus 5000 coins.";
 		DailyMissionSet [4].Key_Save_Coins = "Key_Save_Coins_4";
-		DailyMissionSet [4].Total_Coins		 = PlayerPrefs.GetInt(DailyMissionSet [4].Key_Save_Coins, 0);
+		DailyMissionSet [4].Total_Stars		 = PlayerPrefs.GetInt(DailyMissionSet [4].Key_Save_Coins, 0);
 		DailyMissionSet [4].IsMissionComplete = false;
 		DailyMissionSet [4].IsMissionOn 	 = false;
-		DailyMissionSet [4].Mission_Total_Coins_To_Collect = 100;
+		DailyMissionSet [4].Mission_Total_Stars_To_Collect = 100;
 	}
 
 	public void DisableMissionPopUp() {
@@ -200,9 +196,9 @@ public class Mgr_DailyMissions : MonoBehaviour {
 
 		for (int i = 0; i < DailyMissionSet.Length; i++) {
 
-			DailyMissionSet[i].Total_Coins = PlayerPrefs.GetInt(DailyMissionSet[i].Key_Save_Coins, 0);
+			DailyMissionSet[i].Total_Stars = PlayerPrefs.GetInt(DailyMissionSet[i].Key_Save_Coins, 0);
 
-			if(DailyMissionSet[i].Total_Coins >= DailyMissionSet[i].Mission_Total_Coins_To_Collect){
+			if(DailyMissionSet[i].Total_Stars >= DailyMissionSet[i].Mission_Total_Stars_To_Collect){
 				DailyMissionSet[i].IsMissionComplete = true;
 			}
 			else{
@@ -222,7 +218,7 @@ public class Mgr_DailyMissions : MonoBehaviour {
 		//if mission is finsihed start from zero
 		if (MissionIndex == 0 
 			&& DailyMissionSet [ (DailyMissionSet.Length - 1) ].IsMissionComplete == true) {
-			// Only the saved PlayerPrefs counts are zeroed here. Total_Coins and IsMissionComplete
+			// Only the saved PlayerPrefs counts are zeroed here. Total_Stars and IsMissionComplete
 			// in the array keep their old values until the next ReCheckMissionIndex reloads them.
 			Reset_All_Missions();
 		}
@@ -304,11 +300,11 @@ public class Mgr_DailyMissions : MonoBehaviour {
 			return;
 		
 		//update collected star count
-		DailyMissionSet [MissionIndex].Total_Coins++;
-		PlayerPrefs.SetInt (DailyMissionSet [MissionIndex].Key_Save_Coins , DailyMissionSet [MissionIndex].Total_Coins );
+		DailyMissionSet [MissionIndex].Total_Stars++;
+		PlayerPrefs.SetInt (DailyMissionSet [MissionIndex].Key_Save_Coins , DailyMissionSet [MissionIndex].Total_Stars );
 
 		//check is the mission complete
-		if(DailyMissionSet [MissionIndex].Total_Coins  >= DailyMissionSet [MissionIndex].Mission_Total_Coins_To_Collect){
+		if(DailyMissionSet [MissionIndex].Total_Stars  >= DailyMissionSet [MissionIndex].Mission_Total_Stars_To_Collect){
 			DailyMissionSet [MissionIndex].IsMissionComplete = true;
 			
 			// The completion date is stored before CheckIsTodaysMissionOn runs again. That call
@@ -398,7 +394,7 @@ public class Mgr_DailyMissions : MonoBehaviour {
 
 	public int DailyMissionCoinsCollection() {
 		
-		return  DailyMissionSet[MissionIndex].Total_Coins;
+		return  DailyMissionSet[MissionIndex].Total_Stars;
 	}
 
 	/// <summary>

@@ -78,7 +78,6 @@ public class Mgr_Missions : MyLoader
 		// which is empty until then.
 		ResetStuff();
 
-		Vector3 BunnyVector = MissionPopUp.transform.position;
         Pos_PopUp_Hidden = 101.28125f;
 		Pos_PopUp_Visible = 100.921875f;
 
@@ -1293,9 +1292,9 @@ public class Mgr_Missions : MyLoader
 			if (Player_Controller.Instance.CurrentLane == Player_Controller.LanePosition.Lane_Left ||
 				Player_Controller.Instance.CurrentLane == Player_Controller.LanePosition.Lane_Right)
 			{
-				int _JumpCount = PlayerPrefs.GetInt(MissionSet[18].SaveName_A);
-				_JumpCount += 1;
-				PlayerPrefs.SetInt(MissionSet[18].SaveName_A, _JumpCount);
+				int _RollCount = PlayerPrefs.GetInt(MissionSet[18].SaveName_A);
+				_RollCount += 1;
+				PlayerPrefs.SetInt(MissionSet[18].SaveName_A, _RollCount);
 			}
 		}
 	}
@@ -1316,15 +1315,15 @@ public class Mgr_Missions : MyLoader
 		// index.
 		if (MissionSet_Current == 9 && MissionSet[9].MissionCompleted_C == false)
 		{
-			int _PowerUpCount = PlayerPrefs.GetInt(MissionSet[9].SaveName_C);
-			_PowerUpCount += 1;
-			PlayerPrefs.SetInt(MissionSet[9].SaveName_C, _PowerUpCount);
+			int _MagnetCount = PlayerPrefs.GetInt(MissionSet[9].SaveName_C);
+			_MagnetCount += 1;
+			PlayerPrefs.SetInt(MissionSet[9].SaveName_C, _MagnetCount);
 		}
 		if (MissionSet_Current == 10 && MissionSet[10].MissionCompleted_A == false)
 		{
-			int _PowerUpCount = PlayerPrefs.GetInt(MissionSet[10].SaveName_A, 0);
-			_PowerUpCount += 1;
-			PlayerPrefs.SetInt(MissionSet[10].SaveName_A, _PowerUpCount);
+			int _MagnetCount = PlayerPrefs.GetInt(MissionSet[10].SaveName_A, 0);
+			_MagnetCount += 1;
+			PlayerPrefs.SetInt(MissionSet[10].SaveName_A, _MagnetCount);
 		}
 		if (MissionSet_Current == 19 && MissionSet[19].MissionCompleted_B == false)
 		{
@@ -1375,15 +1374,15 @@ public class Mgr_Missions : MyLoader
 	{
 		if (MissionSet_Current == 11 && MissionSet[11].MissionCompleted_A == false)
 		{
-			int _Float2XCount = PlayerPrefs.GetInt(MissionSet[11].SaveName_A);
-			_Float2XCount += 1;
-			PlayerPrefs.SetInt(MissionSet[11].SaveName_A, _Float2XCount);
+			int _DoubleXCount = PlayerPrefs.GetInt(MissionSet[11].SaveName_A);
+			_DoubleXCount += 1;
+			PlayerPrefs.SetInt(MissionSet[11].SaveName_A, _DoubleXCount);
 		}
 		else if (MissionSet_Current == 14 && MissionSet[14].MissionCompleted_C == false)
 		{
-			int _Float2XCount = PlayerPrefs.GetInt(MissionSet[14].SaveName_C);
-			_Float2XCount += 1;
-			PlayerPrefs.SetInt(MissionSet[14].SaveName_C, _Float2XCount);
+			int _DoubleXCount = PlayerPrefs.GetInt(MissionSet[14].SaveName_C);
+			_DoubleXCount += 1;
+			PlayerPrefs.SetInt(MissionSet[14].SaveName_C, _DoubleXCount);
 		}
 	}
 
@@ -1439,9 +1438,9 @@ public class Mgr_Missions : MyLoader
 	{
 		if (MissionSet_Current == 8 && MissionSet[8].MissionCompleted_B == false)
 		{
-			int _BarrierActualCount = PlayerPrefs.GetInt(MissionSet[8].SaveName_B);
-			_BarrierActualCount += 1;
-			PlayerPrefs.SetInt(MissionSet[8].SaveName_B, _BarrierActualCount);
+			int _BarrierRollCount = PlayerPrefs.GetInt(MissionSet[8].SaveName_B);
+			_BarrierRollCount += 1;
+			PlayerPrefs.SetInt(MissionSet[8].SaveName_B, _BarrierRollCount);
 		}
 	}
 #endregion Update Mission Triggers
@@ -1567,14 +1566,14 @@ public class Mgr_Missions : MyLoader
 	/// 0 selects goal A, 1 selects B, and any other value selects C. It indexes the current set, so
 	/// it requires that not all sets are complete.
 	/// </summary>
-	public bool GetMissionStatus(int misssionCount)
+	public bool GetMissionStatus(int goalIndex)
 	{
-		if (misssionCount == 0)
+		if (goalIndex == 0)
 		{
 			return MissionSet[MissionSet_Current].MissionCompleted_A;
 		}
 
-		if (misssionCount == 1)
+		if (goalIndex == 1)
 		{
 			return MissionSet[MissionSet_Current].MissionCompleted_B;
 		}
@@ -1582,14 +1581,14 @@ public class Mgr_Missions : MyLoader
 		return MissionSet[MissionSet_Current].MissionCompleted_C;
 	}
 
-	public string GetMissionName(int misssionCount)
+	public string GetMissionName(int goalIndex)
 	{
-		if (misssionCount == 0)
+		if (goalIndex == 0)
 		{
 			return MissionSet[MissionSet_Current].MissionName_A;
 		}
 
-		if (misssionCount == 1)
+		if (goalIndex == 1)
 		{
 			return MissionSet[MissionSet_Current].MissionName_B;
 		}
@@ -1601,9 +1600,9 @@ public class Mgr_Missions : MyLoader
 	/// "One run" goals return only their name, because their counter resets each run. Other goals
 	/// append the target minus the stored counter.
 	/// </summary>
-	public string GetMissionRemainingStatus(int misssionDummyCount)
+	public string GetMissionRemainingStatus(int goalIndex)
 	{
-		if (misssionDummyCount == 0)
+		if (goalIndex == 0)
 		{
 			if (MissionSet[MissionSet_Current].MissionName_A.Contains("one run"))
 			{
@@ -1613,7 +1612,7 @@ public class Mgr_Missions : MyLoader
 				PlayerPrefs.GetInt(MissionSet[MissionSet_Current].SaveName_A, 0)) + " remaining.";
 		}
 
-		if (misssionDummyCount == 1)
+		if (goalIndex == 1)
 		{
 			if (MissionSet[MissionSet_Current].MissionName_B.Contains("one run"))
 			{
@@ -1654,10 +1653,10 @@ public class Mgr_Missions : MyLoader
 	}
 
 	/// /// SKIP MISSION /// ///
-	public void SkipCurrentMission(int subMissionCount)
+	public void SkipCurrentMission(int goalIndex)
 	{
 		// Consider the missions as completed w/o satisfying conditions
-		switch (subMissionCount)
+		switch (goalIndex)
 		{
 			case 1: PlayerPrefs.SetInt(MissionSet[MissionSet_Current].MCString_B, 1); break;
 			case 2: PlayerPrefs.SetInt(MissionSet[MissionSet_Current].MCString_C, 1); break;
@@ -1676,7 +1675,7 @@ public class Mgr_Missions : MyLoader
 	/// adds 300 and goal C adds 500. For example, set 3 costs 2100 for A, 2400 for B and 2600 for
 	/// C. Set 15 reaches the cap: 4500 becomes 4400.
 	/// </summary>
-	public int NextMissionSkipCoinCount(int subMissionCount)
+	public int NextMissionSkipCoinCount(int goalIndex)
 	{
 		int _CoinsExpected = 1500 + MissionSet_Current * 200;
 
@@ -1686,11 +1685,11 @@ public class Mgr_Missions : MyLoader
 		}
 
 		//Setting the sub missions based on factor
-		if (subMissionCount == 1)
+		if (goalIndex == 1)
 		{
 			_CoinsExpected += 300;
 		}
-		else if (subMissionCount == 2)
+		else if (goalIndex == 2)
 		{
 			_CoinsExpected += 500;
 		}
