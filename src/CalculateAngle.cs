@@ -8,18 +8,18 @@ public class CalculateAngle : MonoBehaviour {
 	/// to 90. From (0,0) to (1,1) it gives 45. When the x values are equal it divides by zero, and
 	/// Atan of infinity gives ±90.
 	/// </summary>
-	public static float GetAngle(Vector3 form, Vector3 to){
-		Vector3 TP2 = Vector3.zero;
-		TP2.x = to.x;
-		TP2.y = form.y;
+	public static float GetAngle(Vector3 from, Vector3 to){
+		Vector3 corner = Vector3.zero;
+		corner.x = to.x;
+		corner.y = from.y;
 		
-		float side1 = to.y - TP2.y;
-		float side2 = TP2.x - form.x;
+		float side1 = to.y - corner.y;
+		float side2 = corner.x - from.x;
 		
-		float rad = side1/side2;
-		return RadToDegree(Mathf.Atan(rad));
+		float tangent = side1/side2;
+		return RadToDegree(Mathf.Atan(tangent));
 	}
-	public static float RadToDegree(float radius){
-		return radius*180/Mathf.PI;	
+	public static float RadToDegree(float radians){
+		return radians*180/Mathf.PI;	
 	}
 }

@@ -11,13 +11,12 @@ public class SkinnedMeshCombiner : MonoBehaviour
         List<BoneWeight> boneWeights = new List<BoneWeight>();
         List<CombineInstance> combiners = new List<CombineInstance>();
         List<Texture2D> textures = new List<Texture2D>();
-        int vertexCount = 0;
-        // This sums sub-mesh counts, not vertices, and gives the length of vertexStart, which is
-        // indexed by mesh.
-        foreach (SkinnedMeshRenderer r in meshes) vertexCount += r.sharedMesh.subMeshCount;
+        int subMeshCount = 0;
+        // One slot for each sub-mesh; the slots are indexed by mesh.
+        foreach (SkinnedMeshRenderer r in meshes) subMeshCount += r.sharedMesh.subMeshCount;
 
-        int[] vertexStart = new int[vertexCount];
-        int verts = 0;
+        int[] meshVertexCounts = new int[subMeshCount];
+        int boneOffset = 0;
         for (int j = 0; j < meshes.Length; j++)
         {
             SkinnedMeshRenderer smr = meshes[j];
@@ -29,14 +28,14 @@ public class SkinnedMeshCombiner : MonoBehaviour
 
                 // Bone indices are shifted by the bones already added, because all bone lists are
                 // joined into one array; a second mesh after a 20-bone mesh adds 20.
-                bWeight.boneIndex0 += verts;
-                bWeight.boneIndex1 += verts;
-                bWeight.boneIndex2 += verts;
-                bWeight.boneIndex3 += verts;
+                bWeight.boneIndex0 += boneOffset;
+                bWeight.boneIndex1 += boneOffset;
+                bWeight.boneIndex2 += boneOffset;
+                bWeight.boneIndex3 += boneOffset;
                 boneWeights.Add(bWeight);
 
             }
-            verts += smr.bones.Length;
+            boneOffset += smr.bones.Length;
 
             foreach (Transform bone in smr.bones)
             {
@@ -49,7 +48,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
 
             CombineInstance ci = new CombineInstance();
             ci.mesh = smr.sharedMesh;
-            vertexStart[j] = ci.mesh.vertexCount;
+            meshVertexCounts[j] = ci.mesh.vertexCount;
             ci.transform = smr.transform.localToWorldMatrix;
             combiners.Add(ci);
 
@@ -83,9 +82,9 @@ public class SkinnedMeshCombiner : MonoBehaviour
         {
             // The meshes' vertex ranges follow each other; when j reaches the current mesh's end
             // the next rect is used.
-            if (j >= vertexStart[meshNumber] + vertNumber)
+            if (j >= meshVertexCounts[meshNumber] + vertNumber)
             {
-                vertNumber += vertexStart[meshNumber];
+                vertNumber += meshVertexCounts[meshNumber];
                 meshNumber++;
             }
             atlasUVS[j].x = Mathf.Lerp(rects[meshNumber].xMin, rects[meshNumber].xMax, uvs[j].x);
