@@ -46,16 +46,16 @@ public class GameLoader : MyLoader
 
 		// The stored index is one past the tip shown last launch, so each launch shows the next
 		// tip and wraps to the first past the end.
-		int index = PlayerPrefs.GetInt(Key_Index, 0);
+		int tipIndex = PlayerPrefs.GetInt(Key_Index, 0);
 		
-		if (index > TipPanelList.Count - 1)
+		if (tipIndex > TipPanelList.Count - 1)
 		{
-			index = 0;
+			tipIndex = 0;
 		}
 
-		PlayerPrefs.SetInt(Key_Index, index + 1);
+		PlayerPrefs.SetInt(Key_Index, tipIndex + 1);
 
-		TipPanelList[index].Opacity = 1;
+		TipPanelList[tipIndex].Opacity = 1;
 	}
 
 	IEnumerator LoadObject()

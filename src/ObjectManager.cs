@@ -360,8 +360,7 @@ public class ObjectManager : MyLoader {
         {
             Coin_Controller tmpCoin_Controller = Coin_List[i].GetComponent<Coin_Controller>();
             // A coin counts as free only if it is inactive and not already marked as an arc coin.
-            // The mark is set here and nothing shown clears it, so each coin can serve an arc at
-            // most once.
+            // The mark is set here and cleared by CoinChain_Controller when the arc is put away.
             if (Coin_List[i].activeInHierarchy == false && tmpCoin_Controller.IsArchCoin == false)
             {
                 tmpCoin_Controller.IsArchCoin = true;
@@ -503,13 +502,13 @@ public class ObjectManager : MyLoader {
             // still be missed and null returned when some are inactive. Example: with 4 pooled and
             // 1 free, each try hits it with chance 1/4, so all five tries miss about 24% of the
             // time.
-            int loopCount = UnityEngine.Random.Range(0, parentList.Count);
-            if (parentList[loopCount].activeInHierarchy == false)
+            int randomIndex = UnityEngine.Random.Range(0, parentList.Count);
+            if (parentList[randomIndex].activeInHierarchy == false)
             {
-                parentList[loopCount].transform.position = PrefabNode.transform.position;
-                parentList[loopCount].transform.rotation = PrefabNode.transform.rotation;
-                parentList[loopCount].SetActive(true);
-                return parentList[loopCount];
+                parentList[randomIndex].transform.position = PrefabNode.transform.position;
+                parentList[randomIndex].transform.rotation = PrefabNode.transform.rotation;
+                parentList[randomIndex].SetActive(true);
+                return parentList[randomIndex];
             }
         }
         Debug.Log("* * * ALL Power Object Are Used * * * Type : " + PrefabNode.ObjType);

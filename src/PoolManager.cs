@@ -173,8 +173,8 @@ public class PoolManager : MonoBehaviour {
 					// Each field is "ItemIndex^RepeatCount"; int.Parse throws on a non-numeric
 					// value.
 					string[] Data_Array = Item_Array[j].Split(dataSeperator, System.StringSplitOptions.RemoveEmptyEntries);
-					PatternArray[j,i].ItemIndex 	= int.Parse(Data_Array[0]);;
-					PatternArray[j,i].RepeatCount 	= int.Parse(Data_Array[1]);;
+					PatternArray[j,i].ItemIndex 	= int.Parse(Data_Array[0]);
+					PatternArray[j,i].RepeatCount 	= int.Parse(Data_Array[1]);
 				}
 			}
 		}
@@ -186,10 +186,10 @@ public class PoolManager : MonoBehaviour {
 		
 	GameObject[] GetGOPrefabsFromFolder() {
         // ItemIndex values from the pattern file index into this array.
-        Object[]	sprites = Resources.LoadAll("InGame/Prefabs/Pf_Tracks");
-		GameObject[] Prefabs = new GameObject[sprites.Length];
-		for (int i=0;i< sprites.Length;i++)
-            Prefabs[i] = (GameObject)sprites[i];
+        Object[]	loadedObjects = Resources.LoadAll("InGame/Prefabs/Pf_Tracks");
+		GameObject[] Prefabs = new GameObject[loadedObjects.Length];
+		for (int i=0;i< loadedObjects.Length;i++)
+            Prefabs[i] = (GameObject)loadedObjects[i];
 				
 		return Prefabs;
 	}			

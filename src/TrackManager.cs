@@ -128,25 +128,25 @@ public class TrackManager : MyLoader
 			m_TrackCollection[mIndexArray[m_CurrentIndex]].SetActive(true);		 // Index take from the list of randomized tracks
 
 			// Get Position Location
-			Vector3 _vector;						// Perhaps to give the next Track a postiion according to last postiion
+			Vector3 _nextPosition;						// Perhaps to give the next Track a postiion according to last postiion
 
 			if(LastPrefab)	// If the track component not null... (Le build)
 			{
 				// Get Position Location of the next track
-				_vector = LastPrefab.GetComponent<Ctrl_Track>().GetTrackEndPosition();
+				_nextPosition = LastPrefab.GetComponent<Ctrl_Track>().GetTrackEndPosition();
 				
 				// Dont move the starting track
 				Vector3 _position = m_TrackCollection[mIndexArray[m_CurrentIndex]].transform.position;
 				// A track whose z already matches the end of the previous track is left where it
 				// is.
-				if(_position.z != _vector.z)
-					m_TrackCollection[mIndexArray[m_CurrentIndex]].transform.position = _vector;
+				if(_position.z != _nextPosition.z)
+					m_TrackCollection[mIndexArray[m_CurrentIndex]].transform.position = _nextPosition;
 			}
 			else
 			{	// If none, use the track 1's depoly position
 				// Without a previous track, the first track is placed at z -36.
-				_vector = new Vector3(0,0,-36);
-				m_TrackCollection[mIndexArray[m_CurrentIndex]].transform.position = _vector;
+				_nextPosition = new Vector3(0,0,-36);
+				m_TrackCollection[mIndexArray[m_CurrentIndex]].transform.position = _nextPosition;
 			}
 
 			// Add and Update the list in the track manager
