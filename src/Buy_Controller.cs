@@ -3,7 +3,7 @@ using UnityEngine;
 public class Buy_Controller : MonoBehaviour {
 
 	/// <summary>
-	/// Not referenced in the shown methods.
+	/// Not referenced.
 	/// </summary>
 	const string text = "Not enough coins";
 	public static Buy_Controller Instance;

@@ -125,7 +125,7 @@ public class CoinChain_Controller : MonoBehaviour
 		// Seven coins 2 units apart. Each height is 2.2·sin of an angle stepping 25.71°, so coin 0
 		// sits at the base, coins 3 and 4 about 2.14 up, and coin 6 about 0.95.
 		CoinChain = new Transform[7];
-		Vector3 PrefabCreatePos = Vector3.zero + transform.position;
+		Vector3 PrefabCreatePos = transform.position;
 
 		for(int i=0; i<CoinChain.Length; i++)
 		{

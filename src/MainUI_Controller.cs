@@ -135,7 +135,7 @@ public class MainUI_Controller : MonoBehaviour
     }
 
 
-    #region PRIVATE ENUM
+    #region PRIVATE METHODS
 
     void CheckForSoundStatus()
     {
@@ -250,8 +250,7 @@ public class MainUI_Controller : MonoBehaviour
     void SaveGameInitially()
     {
         // Uses TotalCoin before the animation adds to it, so the reward is counted once.
-        var curCoins = TotalCoin + Coins_Local_Earned;
-        GameManager.Instance.SetCoinCount(curCoins);
+        GameManager.Instance.SetCoinCount(TotalCoin + Coins_Local_Earned);
      
     }
     /// <summary>
@@ -314,7 +313,7 @@ public class MainUI_Controller : MonoBehaviour
     #endregion
 
 
-    #region PUBLIC ENUM
+    #region PUBLIC METHODS
     // UIButton Button Script Functions
     public void OnClick_SoundButton()
     {

@@ -351,8 +351,7 @@ public class ObstacleManager : MyLoader
                 PrefabsQueueList[i].SetActive(false);
                 if(InstantiateAndDestroyPrefabs)
                 {
-                    GameObject _objToDestroy = PrefabsQueueList[i];
-                    Destroy(_objToDestroy);
+                    Destroy(PrefabsQueueList[i]);
                 }
 
                 PrefabsQueueList.RemoveAt(i);

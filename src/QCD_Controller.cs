@@ -24,8 +24,7 @@ public class QCD_Controller : MonoBehaviour
 		QCD_Array = new Transform[4];
 		for (int i=0; i<QCD_Array.Length; i++) 
 		{
-            string temp = "UI_QCD_" + i;
-			QCD_Array [i] = transform.FindChild (temp);
+			QCD_Array [i] = transform.FindChild ("UI_QCD_" + i);
 			QCD_Array [i].gameObject.SetActive (false);
 		}
 		QCD_INDEX = 0;

@@ -30,8 +30,7 @@ public class SC_FPSCounter : MonoBehaviour {
 			float fps = accum/frames;
 			if(GetComponent<GUIText>() != null)
 			{
-				string format = string.Format("{0:F2} FPS",fps);
-				GetComponent<GUIText>().text = format;
+				GetComponent<GUIText>().text = string.Format("{0:F2} FPS",fps);
 				// Below 10 shows red, 10 up to 24 shows green, anything higher uses TextColor.
 				if(fps < 10) {
 					GetComponent<GUIText>().material.color = Color.red;

@@ -16,11 +16,11 @@ public class UserPopUp : MonoBehaviour
 
 	private void Start ()
     {
-		foreach (GameObject temp in UserDialog_List) 
+		foreach (GameObject dialog in UserDialog_List) 
 		{
-            temp.SetActive(false);
-            temp.GetComponent<dfPanel>().IsEnabled = false;
-            temp.GetComponent<dfPanel>().IsVisible = false;
+            dialog.SetActive(false);
+            dialog.GetComponent<dfPanel>().IsEnabled = false;
+            dialog.GetComponent<dfPanel>().IsVisible = false;
 		}
 	}
 
