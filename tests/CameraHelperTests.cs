@@ -15,7 +15,7 @@ namespace Game.Tests
             return 1f - Vector3.Dot(t.rotation * Vector3.forward, (at - t.position).normalized);
         }
 
-        /// <summary>Job 20: each helper ends up placed and turned as its code says.</summary>
+        /// <summary>Each helper ends up placed and turned as its code says.</summary>
         [Fact]
         public void HelpersFollowOrFaceTheirTarget()
         {

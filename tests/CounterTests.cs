@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     public class CounterTests : EngineTest
     {
-        /// <summary>Job 22: at 32 frames a second (exact in floats) the counters show 32 and count the one shown renderer.</summary>
+        /// <summary>At 32 frames a second (exact in floats) the counters show 32 and count the one shown renderer.</summary>
         [Fact]
         public void CountersShowTheirFigures()
         {

@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     public class CrashTests : SceneTest
     {
-        /// <summary>Job 8: a roll passes a duckable barrier, a jump a jumpable one; a swerve into one is a stumble, a head-on hit a crash.</summary>
+        /// <summary>A roll passes a duckable barrier, a jump a jumpable one; a swerve into one is a stumble, a head-on hit a crash.</summary>
         [Fact]
         public void HitsStumbleThenCrash()
         {

@@ -36,7 +36,7 @@ namespace Game.Tests
 
         static string TimeLeft() => Panel().FindChild("LBL_Next_Mission").GetComponent<dfLabel>().Text;
 
-        /// <summary>Job 14: the day's stars finish its mission, which pays 500 coins and shows its pop-up; the panel shows the day done and the time to the next one.</summary>
+        /// <summary>The day's stars finish its mission, which pays 500 coins and shows its pop-up; the panel shows the day done and the time to the next one.</summary>
         [Fact]
         public void StarsOfTheDayFinishItsMission()
         {

@@ -9,7 +9,7 @@ namespace Game.Tests
         static bool ObstaclesAhead() => Object.FindObjectsOfType(typeof(ObstaclePrefab_Controller)).Cast<Component>()
             .Any(set => set.transform.position.z > Player_Controller.Instance.transform.position.z);
 
-        /// <summary>Job 12: FastRun's button runs 2x for 20 s, GameManager's 5x over 500 cleared units; then normal time and obstacles again.</summary>
+        /// <summary>FastRun's button runs 2x for 20 s, GameManager's 5x over 500 cleared units; then normal time and obstacles again.</summary>
         [Fact]
         public void FastRunsSpeedUpOverAClearRoadThenEnd()
         {

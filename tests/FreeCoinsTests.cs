@@ -12,7 +12,7 @@ namespace Game.Tests
             Do("wait 3");
         }
 
-        /// <summary>Job 16 behind the lock: the pop-up shuffles, a tap draws a reward that Collect gives the game-over screen up at the menu, with a video ready the button offers it (watching: the next test), the menu's collect saves its unloaded count plus 500 and starts the wait countdown, which runs on past the hour and gives the button back after 15 minutes.</summary>
+        /// <summary>Behind the lock: the pop-up shuffles, a tap draws a reward that Collect gives the game-over screen up at the menu, with a video ready the button offers it (watching: the next test), the menu's collect saves its unloaded count plus 500 and starts the wait countdown, which runs on past the hour and gives the button back after 15 minutes.</summary>
         [Fact]
         public void FreeCoinsFromThePopUpAVideoAndTheCountdown()
         {

@@ -8,7 +8,7 @@ namespace Game.Tests
 {
     public class GameOverTests : SceneTest
     {
-        /// <summary>Job 10: the run is added to the saved totals and counted up; Share, Run again and Home.</summary>
+        /// <summary>The run is added to the saved totals and counted up; Share, Run again and Home.</summary>
         [Fact]
         public void GameOverSavesCountsUpAndOffersItsButtons()
         {

@@ -12,7 +12,7 @@ namespace Game.Tests
             return go.transform;
         }
 
-        /// <summary>Job 26: the angle of a line, and searches down and up the hierarchy, found or not.</summary>
+        /// <summary>The angle of a line, and searches down and up the hierarchy, found or not.</summary>
         [Fact]
         public void AngleAndHierarchySearches()
         {

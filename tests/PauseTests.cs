@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     public class PauseTests : SceneTest
     {
-        /// <summary>Job 11: pause freezes the run under the pause menu, resume counts 3-2-1 in real time, Home resets the run.</summary>
+        /// <summary>Pause freezes the run under the pause menu, resume counts 3-2-1 in real time, Home resets the run.</summary>
         [Fact]
         public void PauseResumeAndHome()
         {

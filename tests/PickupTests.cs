@@ -39,7 +39,7 @@ namespace Game.Tests
 
     public class PickupTests : SceneTest
     {
-        /// <summary>Job 6: a coin in the lane counts, sounds and hides; an arc laid ahead takes pooled coins and sounds its own.</summary>
+        /// <summary>A coin in the lane counts, sounds and hides; an arc laid ahead takes pooled coins and sounds its own.</summary>
         [Fact]
         public void CoinsInTheLaneCountSoundAndHide()
         {

@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     public class PopUpTests : SceneTest
     {
-        /// <summary>Job 18 behind the lock: a later launch's promo, kept up once loading re-shows the lock's dialog (back opens the quit dialog, Cancel hides the lock's dialog); back closing a pop-up and opening and closing the quit dialog; rate, share, no thanks, the refused remove-ads purchase, health kits for a video at the lock's game-over screen, and Yes quitting.</summary>
+        /// <summary>Behind the lock: a later launch's promo, kept up once loading re-shows the lock's dialog (back opens the quit dialog, Cancel hides the lock's dialog); back closing a pop-up and opening and closing the quit dialog; rate, share, no thanks, the refused remove-ads purchase, health kits for a video at the lock's game-over screen, and Yes quitting.</summary>
         [Fact]
         public void PopUpsAndTheBackKey()
         {

@@ -22,7 +22,7 @@ namespace Game.Tests
             Do("wait 0.5");
         }
 
-        /// <summary>Job 7: each timed power-up picked in the lane starts its bar and does its work until the bars run out (the health kit: GapTests).</summary>
+        /// <summary>Each timed power-up picked in the lane starts its bar and does its work until the bars run out (the health kit: RunWiringTests).</summary>
         [Fact]
         public void EachPowerUpStartsItsBarAndDoesItsWork()
         {

@@ -30,7 +30,7 @@ namespace Game.Tests
             Assert.Equal(1, counter.Taps);
         }
 
-        /// <summary>Job 5: the runner speeds up, steers, jumps and rolls, counts, and the world is laid ahead and put away behind.</summary>
+        /// <summary>The runner speeds up, steers, jumps and rolls, counts, and the world is laid ahead and put away behind.</summary>
         [Fact]
         public void RunGoesOnThroughALaidWorld()
         {

@@ -14,7 +14,7 @@ namespace Game.Tests
             return t;
         }
 
-        /// <summary>Job 21: water scrolls, ShakeMe tilts and comes back, one sign shows, one random child stays, the track is marked.</summary>
+        /// <summary>Water scrolls, ShakeMe tilts and comes back, one sign shows, one random child stays, the track is marked.</summary>
         [Fact]
         public void EffectsDoWhatTheirCodeSays()
         {
@@ -49,7 +49,7 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
-        /// <summary>Job 21: Coin_Parent puts coin i at 3·i along z.</summary>
+        /// <summary>Coin_Parent puts coin i at 3·i along z.</summary>
         [Fact]
         public void CoinParentSpacesItsCoinsThreeApart()
         {
@@ -69,7 +69,7 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
-        /// <summary>Job 21: an even draw mirrors x of plain children and of a parent-tagged child's children, an odd one does not; all nodes come back on.</summary>
+        /// <summary>An even draw mirrors x of plain children and of a parent-tagged child's children, an odd one does not; all nodes come back on.</summary>
         [Fact]
         public void ObstacleLayoutMirrorsOnEvenDrawsOnly()
         {

@@ -13,7 +13,7 @@ namespace Game.Tests
             Do("wait 1.5");
         }
 
-        /// <summary>Job 9: keys continue over a cleared road, a watched video after the countdown, the timer starts over.</summary>
+        /// <summary>Keys continue over a cleared road, a watched video after the countdown, the timer starts over.</summary>
         [Fact]
         public void ContinueForKeysOrVideoElseStartOver()
         {

@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     public class ShopTests : SceneTest
     {
-        /// <summary>Job 15 behind the lock: the shop opens and goes back to the locked menu, its button opens the buy dialog and dims it, each pack asks for its own product, an unpaid purchase adds nothing and a paid one the pack, the free-coins button's video adds its reward, the no-coins pop-up shows and hides.</summary>
+        /// <summary>Behind the lock: the shop opens and goes back to the locked menu, its button opens the buy dialog and dims it, each pack asks for its own product, an unpaid purchase adds nothing and a paid one the pack, the free-coins button's video adds its reward, the no-coins pop-up shows and hides.</summary>
         [Fact]
         public void ShopSellsCoinsAndGoesBack()
         {

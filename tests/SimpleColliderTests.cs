@@ -29,7 +29,7 @@ namespace Game.Tests
             EngineHost.Step();
         }
 
-        /// <summary>Job 23: one OnSCTriggerEnter per entry for either shape; gizmos in the chosen colour.</summary>
+        /// <summary>One OnSCTriggerEnter per entry for either shape; gizmos in the chosen colour.</summary>
         [Fact]
         public void EnterIsSentOncePerEntryAndGizmosTakeTheColour()
         {

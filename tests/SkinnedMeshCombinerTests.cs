@@ -32,7 +32,7 @@ namespace Game.Tests
             return t;
         }
 
-        /// <summary>Job 25: the parts become one skinned mesh: vertices, shifted bone weights, a bind pose per bone, uvs in the atlas.</summary>
+        /// <summary>The parts become one skinned mesh: vertices, shifted bone weights, a bind pose per bone, uvs in the atlas.</summary>
         [Fact]
         public void PartsAreJoinedIntoOneSkinnedMeshWithAnAtlas()
         {

@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     public class SoundTests : SceneTest
     {
-        /// <summary>Job 3: the sound button silences sounds and music, the choice outlives a restart, and a second tap brings them back.</summary>
+        /// <summary>The sound button silences sounds and music, the choice outlives a restart, and a second tap brings them back.</summary>
         [Fact]
         public void SoundButtonSwitchesSoundAndMusicAndIsKept()
         {

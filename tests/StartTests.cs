@@ -21,7 +21,7 @@ namespace Game.Tests
             Scene.Build();
         }
 
-        /// <summary>Job 1: parts enabled in turn as each loads, the bar counting them, a tip; then the locked menu and the intro.</summary>
+        /// <summary>Parts enabled in turn as each loads, the bar counting them, a tip; then the locked menu and the intro.</summary>
         [Fact]
         public void LoadingEnablesPartsInTurnThenAsksForTheMenuAndPlaysTheIntro()
         {
@@ -70,7 +70,7 @@ namespace Game.Tests
             Assert.Equal(new[] { 0, 1, 2, 0 }, tips);
         }
 
-        /// <summary>Job 2: after the intro a swipe moves the menu camera over to the next character and shows its button.</summary>
+        /// <summary>After the intro a swipe moves the menu camera over to the next character and shows its button.</summary>
         [Fact]
         public void SwipesAfterTheIntroTurnTheMenuCameraToTheNextCharacter()
         {
@@ -106,7 +106,7 @@ namespace Game.Tests
                 }
         }
 
-        /// <summary>Job 4: the first Play shows the tutorial; Continue runs with the swipe hints, then Play runs directly.</summary>
+        /// <summary>The first Play shows the tutorial; Continue runs with the swipe hints, then Play runs directly.</summary>
         [Fact]
         public void FirstPlayShowsTheTutorialWhoseHintsMarkItShown()
         {

@@ -15,7 +15,7 @@ namespace Game.Tests
             EngineHost.RegisterAsset("InGame/Prefabs/Pf_Tracks/" + name, go);
         }
 
-        /// <summary>Job 24: PopulateData writes the pattern file with the prefab names; item^repeat cells are read back.</summary>
+        /// <summary>PopulateData writes the pattern file with the prefab names; item^repeat cells are read back.</summary>
         [Fact]
         public void PatternFileIsWrittenAndReadBack()
         {
@@ -50,7 +50,7 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Job 24: the pool holds each cell's repeat count of copies, laid end to end in the pattern's order.</summary>
+        /// <summary>The pool holds each cell's repeat count of copies, laid end to end in the pattern's order.</summary>
         [Fact]
         public void PoolLaysPiecesEndToEndInPatternOrder()
         {

@@ -21,7 +21,7 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Job 17 behind the lock: ten collects of 500 raise the menu's count to a price it takes, a dearer one shows the not-enough-coins dialog, sharing unlocks the second character later, and the unlocks are kept.</summary>
+        /// <summary>Behind the lock: ten collects of 500 raise the menu's count to a price it takes, a dearer one shows the not-enough-coins dialog, sharing unlocks the second character later, and the unlocks are kept.</summary>
         [Fact]
         public void UnlocksTakeThePriceOrShareAndAreKept()
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class GapTests : SceneTest
+    public class RunWiringTests : SceneTest
     {
         /// <summary>A star picked in the run counts, also for the day's mission (network and a date).</summary>
         [Fact]
