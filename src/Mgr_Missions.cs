@@ -1457,12 +1457,12 @@ public class Mgr_Missions : MyLoader
 			{
 				IsPlayer_LaneCentre = true;
 
-				int _SlideCount = PlayerPrefs.GetInt(MissionSet[18].SaveName_A, 0);
+				int _LaneSeconds = PlayerPrefs.GetInt(MissionSet[18].SaveName_A, 0);
 				TimeVal += Time.deltaTime;
 				// Overwrites the stored count with elapsed whole seconds rather than adding to it.
-				_SlideCount = (int)TimeVal;
+				_LaneSeconds = (int)TimeVal;
 
-				PlayerPrefs.SetInt(MissionSet[18].SaveName_A, _SlideCount);
+				PlayerPrefs.SetInt(MissionSet[18].SaveName_A, _LaneSeconds);
 			}
 			else
 			{

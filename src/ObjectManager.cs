@@ -237,7 +237,7 @@ public class ObjectManager : MyLoader {
 
     }
 
-    private void CreatePrefabList(GameObject prefab, List<GameObject> parentObject, int max_count)
+    private void CreatePrefabList(GameObject prefab, List<GameObject> prefabList, int max_count)
     {
         // A prefab field left empty in the Inspector leaves its pool empty, and every later
         // request for that kind returns null.
@@ -260,12 +260,12 @@ public class ObjectManager : MyLoader {
             }
             // Every pooled copy starts inactive, because inactive is the only sign of a free slot.
             tempObj.SetActive(false);
-            parentObject.Add(tempObj);
+            prefabList.Add(tempObj);
         }
 
     }
 
-    private void CreatePowerUpPrefabList(GameObject prefab, List<GameObject> parentObject, int max_count)
+    private void CreatePowerUpPrefabList(GameObject prefab, List<GameObject> prefabList, int max_count)
     {
         if (prefab == null)
             return;
@@ -284,7 +284,7 @@ public class ObjectManager : MyLoader {
                 tempObj.transform.parent = ParentGamePrefab;
             }
             tempObj.SetActive(false);
-            parentObject.Add(tempObj);
+            prefabList.Add(tempObj);
         }
 
     }

@@ -14,7 +14,7 @@ public class PowerUp_Controller : MonoBehaviour
 		Null         = 5,
 	};
 	
-	const int 		Speed_Shrink 			= 100;
+	const int 		Speed_Turn 			= 100;
 
 
 	PowerType  		powerType;
@@ -405,7 +405,7 @@ public class PowerUp_Controller : MonoBehaviour
 			if(PowerUp.gameObject.activeSelf)
 			{
 				// 100 degrees per second around the vertical axis.
-				PowerUp.transform.Rotate(Vector3.up*Time.deltaTime*Speed_Shrink);
+				PowerUp.transform.Rotate(Vector3.up*Time.deltaTime*Speed_Turn);
 			}
 		}
 	}
@@ -468,7 +468,7 @@ public class PowerUp_Controller : MonoBehaviour
 			GrowShrinkRate = -Mathf.Abs(GrowShrinkRate);
 		}
 		CombineFXQuad.transform.localScale += Vector3.one * GrowShrinkRate * Time.deltaTime;
-		CombineFXQuad.transform.Rotate(Vector3.forward*Time.deltaTime*Speed_Shrink);	
+		CombineFXQuad.transform.Rotate(Vector3.forward*Time.deltaTime*Speed_Turn);	
 
 	}
 }

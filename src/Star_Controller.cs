@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Star_Controller : MonoBehaviour
 {
-	const int Speed_Shrink=100; 
+	const int Speed_Turn=100; 
 	float TimeOffset;
 	Transform StarObject;
 	Transform Player;
@@ -116,7 +116,7 @@ public class Star_Controller : MonoBehaviour
 			
 		}
 		CombineFXQuad.transform.localScale+=Vector3.one * GrowShrinkRate*Time.deltaTime;
-		CombineFXQuad.transform.Rotate(Vector3.forward * Time.deltaTime* Speed_Shrink);
+		CombineFXQuad.transform.Rotate(Vector3.forward * Time.deltaTime* Speed_Turn);
 	}
 	
 	void OnEnable()
